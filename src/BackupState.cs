@@ -1,0 +1,56 @@
+using Microsoft.SqlServer.Management.Smo;
+
+internal sealed class BackupState
+{
+    private bool isCancelled;
+
+    private Backup backup;
+
+    private bool isVerified;
+
+    /// <summary>
+    /// Both flags start false. The parameterless form leaves the Backup null until SetBackup is
+    /// called.
+    /// </summary>
+    internal BackupState()
+    {
+        isVerified = false;
+        isCancelled = false;
+    }
+
+    internal BackupState(Backup a)
+        : this()
+    {
+        backup = a;
+    }
+
+    public bool GetIsVerified()
+    {
+        return isVerified;
+    }
+
+    public void SetIsVerified(bool a)
+    {
+        isVerified = a;
+    }
+
+    public bool GetIsCancelled()
+    {
+        return isCancelled;
+    }
+
+    public void SetIsCancelled(bool a)
+    {
+        isCancelled = a;
+    }
+
+    public Backup GetBackup()
+    {
+        return backup;
+    }
+
+    public void SetBackup(Backup a)
+    {
+        backup = a;
+    }
+}

@@ -1,0 +1,14 @@
+using System.Windows.Forms;
+using DevExpress.XtraLayout;
+using caltevex.com;
+using nfbka_db;
+
+/// <summary>
+/// Only passes its section name to the LicenseException2 base constructor.
+/// </summary>
+public sealed class ExceptionDialog : LicenseException2
+{
+    public ExceptionDialog() : base("Generali")
+    {
+    }
+}
