@@ -1,6 +1,5 @@
 using Dropbox.Api;
 using Dropbox.Api.Files;
-using eDtErrorHandler;
 using Microsoft.Data.SqlClient;
 using System.Windows.Forms;
 

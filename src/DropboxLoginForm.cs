@@ -2,7 +2,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using Dropbox.Api;
 using Dropbox.Api.Files;
-using eDtErrorHandler;
 using Microsoft.Data.SqlClient;
 using System;
 using System.Collections.Generic;

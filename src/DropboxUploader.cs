@@ -156,7 +156,7 @@ internal sealed class DropboxUploader
                         catch (Exception ex)
                         {
                             new clsErrorHandler(StringLookup.gx(-129540471), ex).handleErrorSilently();
-                            Program.GetMainForm().ql(StringLookup.gx(-129540367), this.remoteFile, start, this.description, StringLookup.gx(-129540374), StringLookup.gx(-129540394), ImageResources.GetSvgImage5());
+                            Program.GetMainForm().LogTaskEvent(StringLookup.gx(-129540367), this.remoteFile, start, this.description, StringLookup.gx(-129540374), StringLookup.gx(-129540394), ImageResources.GetSvgImage5());
                             result = false;
                             return result;
                         }
@@ -275,7 +275,7 @@ internal sealed class DropboxUploader
                                     task.completed = true;
                                     task.dataUltimaModifica = DateTime.Now;
                                     task.Save();
-                                    Program.GetMainForm().ql(task.gid, StringLookup.gx(-129540100), StringLookup.gx(-129540110), StringLookup.gx(-129540133), ImageResources.GetSvgImage2());
+                                    Program.GetMainForm().LogTaskCompletion(task.gid, StringLookup.gx(-129540100), StringLookup.gx(-129540110), StringLookup.gx(-129540133), ImageResources.GetSvgImage2());
                                     result = true;
                                     break;
                                 }
@@ -307,7 +307,7 @@ internal sealed class DropboxUploader
                             // dismissed before false is returned.
                             task.completed = true;
                             task.Save();
-                            Program.GetMainForm().ql(task.gid, StringLookup.gx(-129540367), StringLookup.gx(-129540374), StringLookup.gx(-129542133), ImageResources.GetSvgImage5());
+                            Program.GetMainForm().LogTaskCompletion(task.gid, StringLookup.gx(-129540367), StringLookup.gx(-129540374), StringLookup.gx(-129542133), ImageResources.GetSvgImage5());
                             using (ErrorReportForm errorForm = new ErrorReportForm(new clsErrorHandler(StringLookup.gx(-129542048), ex)))
                             {
                                 errorForm.ShowDialog();

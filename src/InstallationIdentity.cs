@@ -19,7 +19,7 @@ internal sealed class InstallationIdentity
     /// </summary>
     internal InstallationIdentity()
     {
-        nassaro.com.DNSettings tmpSettings = AppSettings2.GetSettings();
+        caltevex.com.DNSettings tmpSettings = AppSettings2.GetSettings();
         strApplicationRegistrySubKeyName = tmpSettings.getValue("ApplicationRegistrySubKeyName", string.Empty, AppSettings2.GetDefaultSection());
         // A missing, empty or whitespace value is replaced by the current version string and
         // saved, so later runs find it set.

@@ -99,8 +99,8 @@ public sealed class LicenseStatusControl : XtraUserControl
             // labels, and other states keep what was set above.
             switch (GenuineValidator.GetGenuineStatus())
             {
-            case GenuineValidator.LicenseStatus.Activated:
-            case GenuineValidator.LicenseStatus.Trial:
+            case GenuineValidator.LicenseStatus.Valid:
+            case GenuineValidator.LicenseStatus.Registered:
             {
                 licenseTitleLabel.Text = GenuineValidator.GetHardwareId();
                 expiryDate = GenuineValidator.GetServerDate();
@@ -172,7 +172,7 @@ public sealed class LicenseStatusControl : XtraUserControl
         catch (Exception ex)
         {
             // A failure while not activated shows a plain warning and skips the error report.
-            if (GenuineValidator.GetGenuineStatus() == GenuineValidator.LicenseStatus.NotActivated)
+            if (GenuineValidator.GetGenuineStatus() == GenuineValidator.LicenseStatus.Invalid)
             {
                 _ = XtraMessageBox.Show(StringLookup.gx(-129548859) + Environment.NewLine + StringLookup.gx(-129548767), StringLookup.gx(-129548678), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;

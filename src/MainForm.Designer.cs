@@ -48,7 +48,7 @@ sealed partial class MainForm {
         officeNavigationBar = new DevExpress.XtraBars.Navigation.OfficeNavigationBar();
         navigationFrame1 = new DevExpress.XtraBars.Navigation.NavigationFrame();
         navigationPageLog = new DevExpress.XtraBars.Navigation.NavigationPage();
-        ucJobHistory = new LogViewControl();
+        ucJobHistory = new nfbka.LogViewControl();
         navigationPageImpostazioni = new DevExpress.XtraBars.Navigation.NavigationPage();
         ucImpostazioni = new ConnectionSettingsPanel();
         navigationPageRun = new DevExpress.XtraBars.Navigation.NavigationPage();
@@ -396,7 +396,7 @@ sealed partial class MainForm {
     private DevExpress.XtraBars.BarButtonItem biImpostazioni;
     private DevExpress.XtraBars.Navigation.NavigationPage navigationPageRun;
     private BackupView ucSchedulerOnOff;
-    private LogViewControl ucJobHistory;
+    private nfbka.LogViewControl ucJobHistory;
     private DevExpress.XtraBars.BarButtonItem biStartStop;
     private ConnectionSettingsPanel ucImpostazioni;
     private System.Windows.Forms.Timer timerAvvio;

@@ -226,7 +226,7 @@ public sealed partial class MainForm : RibbonForm {
     {
         // The usage check runs only when the licence is not expired and the activation flag is
         // set; otherwise the run starts without it.
-        if (GenuineValidator.GetGenuineStatus() != GenuineValidator.LicenseStatus.Expired && GenuineValidator.LoadActivationFlag())
+        if (GenuineValidator.GetGenuineStatus() != GenuineValidator.LicenseStatus.CheckRequired && GenuineValidator.LoadActivationFlag())
         {
             try
             {

@@ -158,7 +158,7 @@ internal static class Program
 
         // When not licensed and there is no activation flag, the form is shown and its result
         // ignored. With a flag and a zero usage count, anything but OK ends startup.
-        if (GenuineValidator.GetGenuineStatus() != GenuineValidator.LicenseStatus.Licensed)
+        if (GenuineValidator.GetGenuineStatus() != GenuineValidator.LicenseStatus.Valid)
         {
             if (!GenuineValidator.LoadActivationFlag())
             {

@@ -63,7 +63,7 @@ public sealed class ConfigurationException2 : LicenseException2
 /// Derives from AppException, not LicenseException2, so a catch for LicenseException2 does not
 /// catch it.
 /// </summary>
-public sealed class ServiceException2 : AppException
+public sealed class ServiceException2 : nfbka.AppException
 {
     public ServiceException2() : base(StringLookup.Get(-129532781))
     {

@@ -1,0 +1,1 @@
+public sealed class LicenseGate { public LicenseGate(string a, string b) {} }
