@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using synoTro;
+using nfbka;
 
 public partial class ActivationForm : XtraForm
 {

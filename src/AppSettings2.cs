@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using caltevex.com;
 using nfbka_db;
+using nfbka;
 
 /// <summary>
 /// Static access to a single file-backed DNSettings store, created on first use and then reused.

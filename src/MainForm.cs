@@ -198,9 +198,9 @@ public sealed partial class MainForm : RibbonForm {
         if (delay < TimeSpan.Zero)
             return;
 
-        // The exact string "services" uses the tServices slot; any other value shares tTemplate,
-        // so scheduling again for the same slot replaces its pending run.
-        if (serv == "services")
+        // The morning key uses the tServices slot and the afternoon key tTemplate, so scheduling
+        // again for the same slot replaces its pending run.
+        if (serv == StringLookup.gx(-129545001))
         {
             scheduleTimer(ref tServices, delay, serv);
             return;

@@ -78,9 +78,8 @@ public sealed class TimeRangeControl : XtraUserControl
             return;
         }
 
-        // The key is the editor name minus its first four characters, e.g. "MorningBackup" gives
-        // "ingBackup". Renaming an editor changes its key.
-        string ids = s.Name.Substring(4);
+        // The key is the one LoadTimes reads for this editor.
+        string ids = s == MorningBackup ? StringLookup.gx(-129545001) : StringLookup.gx(-129549767);
         TimeSpan timeOfDay = ((DateTime)s.EditValue).TimeOfDay;
         AppSettings.SetTimeoutFor(timeOfDay, ids);
         ScheduleBackup(timeOfDay, ids);

@@ -102,7 +102,7 @@ namespace nfbka {
             // 
             logCollection.ObjectType = typeof( nfbka_db.log );
             logCollection.Session = session;
-            logCollection.Sorting.AddRange( new SortProperty[] { new SortProperty( "data", DevExpress.Xpo.DB.SortingDirection
+            logCollection.Sorting.AddRange( new SortProperty[] { new SortProperty( "dataInizio", DevExpress.Xpo.DB.SortingDirection
             .Descending )} );
             // 
             // gridView1
@@ -136,7 +136,7 @@ namespace nfbka {
             // 
             // loggingColumn
             // 
-            loggingColumn.FieldName = "logging";
+            loggingColumn.FieldName = "dataFine";
             loggingColumn.Name = "loggingColumn";
             loggingColumn.Visible = true;
             loggingColumn.VisibleIndex = 1;
@@ -145,7 +145,7 @@ namespace nfbka {
             // destIndirizzoColumn
             // 
             destIndirizzoColumn.Caption = "Indirizzo Destinazione";
-            destIndirizzoColumn.FieldName = "destIndirizzo";
+            destIndirizzoColumn.FieldName = "remoteFile";
             destIndirizzoColumn.Name = "destIndirizzoColumn";
             destIndirizzoColumn.Visible = true;
             destIndirizzoColumn.VisibleIndex = 2;
@@ -153,7 +153,7 @@ namespace nfbka {
             // 
             // dataColumn
             // 
-            dataColumn.FieldName = "data";
+            dataColumn.FieldName = "dataInizio";
             dataColumn.Name = "dataColumn";
             dataColumn.Visible = true;
             dataColumn.VisibleIndex = 0;
@@ -163,7 +163,7 @@ namespace nfbka {
             // 
             totaleColumn.DisplayFormat.FormatString = "N2";
             totaleColumn.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            totaleColumn.FieldName = "totale";
+            totaleColumn.FieldName = "stato";
             totaleColumn.Name = "totaleColumn";
             totaleColumn.Visible = true;
             totaleColumn.VisibleIndex = 3;
@@ -173,7 +173,7 @@ namespace nfbka {
             // 
             totaleImponibileColumn.DisplayFormat.FormatString = "N2";
             totaleImponibileColumn.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            totaleImponibileColumn.FieldName = "totaleImponibile";
+            totaleImponibileColumn.FieldName = "descrizione";
             totaleImponibileColumn.Name = "totaleImponibileColumn";
             totaleImponibileColumn.Visible = true;
             totaleImponibileColumn.VisibleIndex = 4;

@@ -10,8 +10,8 @@ namespace System.Runtime.CompilerServices
 }
 
 /// <summary>
-/// Gives every test run its own folders: the user's settings and data, and the folders the
-/// SQL Server and Dropbox stand-ins work in.
+/// Gives every test run its own folders: the user's settings, and the folders the SQL Server and
+/// Dropbox stand-ins work in.
 /// </summary>
 internal static class TestHost
 {
@@ -20,8 +20,11 @@ internal static class TestHost
     [System.Runtime.CompilerServices.ModuleInitializer]
     internal static void Init()
     {
+        // test.runsettings gives the test host its own HOME; what an earlier run left there goes.
+        string home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+        if (home.EndsWith("backup-agent-tests") && Directory.Exists(home))
+            Directory.Delete(home, true);
         Directory.CreateDirectory(Root);
-        Environment.SetEnvironmentVariable("HOME", Root);
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Root, "data"));
         Environment.SetEnvironmentVariable("SQLSERVER_STANDIN_DIR", Path.Combine(Root, "sqlserver"));

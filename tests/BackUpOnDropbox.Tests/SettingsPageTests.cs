@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.Xpo;
+using DevExpress.Xpo.DB;
+using DevExpress.XtraEditors;
+using Xunit;
+
+/// <summary>
+/// The local database as the program's first start creates it, and reflection on private members.
+/// </summary>
+internal static class LocalDb
+{
+    internal static void Ready()
+    {
+        string cs = AppSettings.GetConnectionString();
+        if (!File.Exists(AppSettings.GetDatabaseFilePath()))
+            typeof(Program).GetMethod("CreateDatabase", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, new object[] { cs });
+        XpoDefault.DataLayer = XpoDefault.GetDataLayer(cs, AutoCreateOption.None);
+    }
+
+    internal static T Field<T>(object o, string name)
+    {
+        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(o);
+    }
+
+    internal static void SetField(object o, string name, object? value)
+    {
+        o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(o, value);
+    }
+
+    internal static void Call(object o, string name, params object?[] args)
+    {
+        o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(o, args);
+    }
+}
+
+public class SettingsPageTests
+{
+    public SettingsPageTests()
+    {
+        LocalDb.Ready();
+    }
+
+    private static ConnectionSettingsPanel Page(string server, string database, int login, string user, string password)
+    {
+        ConnectionSettingsPanel page = new ConnectionSettingsPanel();
+        page.LoadSettings();
+        LocalDb.Field<TextEdit>(page, "txtServer").Text = server;
+        LocalDb.Field<TextEdit>(page, "txtDatabase").Text = database;
+        LocalDb.Field<ComboBox>(page, "cbLogin").SelectedIndex = login;
+        LocalDb.Field<TextEdit>(page, "txtUser").Text = user;
+        LocalDb.Field<TextEdit>(page, "txtPassword").Text = password;
+        return page;
+    }
+
+    // Saves as the button does; returns the title of a warning, if one opened.
+    private static string? Save(ConnectionSettingsPanel page)
+    {
+        return TestHost.Answering(() => LocalDb.Call(page, "OnSaveClick", null, EventArgs.Empty), f => f.Close());
+    }
+
+    [Fact]
+    public void SavedConnectionIsLoadedAgainAndIsWhatTheBackupUses()
+    {
+        Assert.Null(Save(Page(@"SRV\SQL", "Ditta", 1, "sa", "segreta")));
+
+        ConnectionSettingsPanel again = new ConnectionSettingsPanel();
+        again.LoadSettings();
+        Assert.Equal(@"SRV\SQL", LocalDb.Field<TextEdit>(again, "txtServer").Text);
+        Assert.Equal("Ditta", LocalDb.Field<TextEdit>(again, "txtDatabase").Text);
+        Assert.Equal(1, LocalDb.Field<ComboBox>(again, "cbLogin").SelectedIndex);
+        Assert.Equal("sa", LocalDb.Field<TextEdit>(again, "txtUser").Text);
+        Assert.Equal("segreta", LocalDb.Field<TextEdit>(again, "txtPassword").Text);
+        Assert.Equal(@"SRV\SQL", AppSettings.GetDataFolder());
+        Assert.Equal("Ditta", AppSettings.GetCompanyName());
+        Assert.Equal(1, AppSettings.GetRetryCount());
+        Assert.Equal("sa", AppSettings.GetLastUser());
+        Assert.Equal("segreta", AppSettings.GetLastDatabase());
+    }
+
+    [Fact]
+    public void SavingWithoutADatabaseWarns()
+    {
+        Assert.NotNull(Save(Page(@"SRV\SQL", "", 0, "", "")));
+    }
+
+    [Fact]
+    public void AWindowsLoginAsksForNoUserOrPassword()
+    {
+        ConnectionSettingsPanel page = Page(@"SRV\SQL", "Ditta", 1, "sa", "segreta");
+        Assert.True(LocalDb.Field<TextEdit>(page, "txtUser").Enabled);
+        LocalDb.Field<ComboBox>(page, "cbLogin").SelectedIndex = 0;
+        Assert.False(LocalDb.Field<TextEdit>(page, "txtUser").Enabled);
+        Assert.False(LocalDb.Field<TextEdit>(page, "txtPassword").Enabled);
+    }
+}
