@@ -68,10 +68,10 @@ namespace DevExpress.XtraBars
 
 namespace DevExpress.XtraBars.Ribbon
 {
-    public enum RibbonItemStyles { Default, Large, SmallWithText, SmallWithoutText, All }
-    public enum RibbonMdiMergeStyle { Default, OnlyWhenMaximized, Always, Never }
-    public enum RibbonControlStyle { Default, Office2007, Office2010, Office2013, Office2019 }
-    public enum RibbonQuickAccessToolbarLocation { Default, Above, Below, Hidden }
+    public enum RibbonItemStyles { Default, All }
+    public enum RibbonMdiMergeStyle { Default, OnlyWhenMaximized }
+    public enum RibbonControlStyle { Default, Office2013 }
+    public enum RibbonQuickAccessToolbarLocation { Default, Hidden }
     public enum RibbonPageGroupAlignment { Near, Far }
 
     public class RibbonForm : DevExpress.XtraEditors.XtraForm
@@ -250,7 +250,7 @@ namespace DevExpress.XtraBars.Navigation
 
 namespace DevExpress.XtraBars.Docking2010.Views
 {
-    public enum RibbonAndBarsMergeStyle { Default, Always, Never, WhenNotFloating }
+    public enum RibbonAndBarsMergeStyle { Default, Always }
 }
 
 namespace DevExpress.XtraBars.Docking2010.Views.Tabbed

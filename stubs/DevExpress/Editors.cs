@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
@@ -68,10 +67,8 @@ namespace DevExpress.XtraEditors
         public SimpleButton()
         {
             ImageOptions.Changed += (s, e) => { Image = ImageOptions.Image; TextImageRelation = TextImageRelation.ImageBeforeText; };
-            Appearance.Changed += (s, e) => { Appearance.ApplyTo(this); TextAlign = Appearance.Alignment(ContentAlignment.MiddleCenter); };
         }
         public ImageOptions ImageOptions { get; } = new ImageOptions();
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
         public object StyleController { get; set; }
     }
 
@@ -175,7 +172,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum ButtonPredefines { Combo, Ellipsis, Glyph }
+    public enum ButtonPredefines { Combo }
     public class EditorButton
     {
         public EditorButton(ButtonPredefines kind) { Kind = kind; }
@@ -185,7 +182,7 @@ namespace DevExpress.XtraEditors.Controls
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public enum TimeEditStyle { SpinButtons, TouchUI }
+    public enum TimeEditStyle { Default, TouchUI }
 
     public class RepositoryItem : ISupportInitialize
     {

@@ -8,13 +8,13 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-    public enum DefaultBoolean { True, False, Default }
+    public enum DefaultBoolean { Default, True, False }
     public enum HorzAlignment { Default, Near, Center, Far }
     public enum VertAlignment { Default, Top, Center, Bottom }
-    public enum WordWrap { Default, Wrap, NoWrap }
-    public enum Locations { Default, Left, Top, Right, Bottom }
-    public enum FormatType { None, Numeric, DateTime, Custom }
-    public enum SvgImageColorizationMode { Default, None, Full, CommonPalette }
+    public enum WordWrap { Default, NoWrap }
+    public enum Locations { Default, Top }
+    public enum FormatType { None, Numeric }
+    public enum SvgImageColorizationMode { Default, CommonPalette }
 
     public class FormatInfo
     {
@@ -26,7 +26,6 @@ namespace DevExpress.Utils
     public class AppearanceOptions
     {
         public bool UseFont { get; set; }
-        public bool UseForeColor { get; set; }
         public bool UseBackColor { get; set; }
         public bool UseTextOptions { get; set; }
     }
@@ -74,10 +73,7 @@ namespace DevExpress.Utils
             return (ContentAlignment)(1 << (row * 4 + col));
         }
     }
-}
 
-namespace DevExpress.Utils
-{
     public class ImageOptions
     {
         Image img;

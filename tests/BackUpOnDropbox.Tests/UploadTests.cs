@@ -16,18 +16,13 @@ public class UploadTests
 {
     private static readonly string Cloud = Environment.GetEnvironmentVariable("DROPBOX_STANDIN_DIR");
 
-    // As Program starts: local database, shared data layer, then MainForm (it registers itself).
+    // The local database as the first start creates it, and the shared data layer Program sets.
     private static void Start()
     {
-        if (XpoDefault.DataLayer == null)
-        {
-            string cs = AppSettings.GetConnectionString();
-            Assert.True((bool)typeof(Program).GetMethod("CheckDatabase", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { cs }));
-            XpoDefault.DataLayer = XpoDefault.GetDataLayer(cs, AutoCreateOption.None);
-            XpoDefault.Session = null;
-        }
-        if (Program.GetMainForm() == null)
-            new MainForm();
+        string cs = AppSettings.GetConnectionString();
+        if (!File.Exists(AppSettings.GetDatabaseFilePath()))
+            typeof(Program).GetMethod("CreateDatabase", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { cs });
+        XpoDefault.DataLayer ??= XpoDefault.GetDataLayer(cs, AutoCreateOption.None);
     }
 
     private static string LocalFile(int length, int seed)
@@ -94,7 +89,17 @@ public class UploadTests
         uploader.AddChunkCount(counts.Add);
         uploader.AddChunkUploaded(chunks.Add);
 
-        Assert.True(Run(uploader));
+        // The history row is written by MainForm, which registers itself as Program creates it.
+        MainForm form = new MainForm();
+        try
+        {
+            Assert.True(Run(uploader));
+        }
+        finally
+        {
+            form.Dispose();
+            Program.SetMainForm(null);
+        }
         Assert.Equal(new[] { 50 }, counts);
         // The last chunk commits the file and is not reported.
         Assert.Equal(Enumerable.Range(0, 49), chunks);
