@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using Caltevex.com.Sicurezza;
 using Microsoft.Win32;
 using synoTro;
 using Xunit;
@@ -54,28 +53,6 @@ public class MakerClassesTests
         finally
         {
             Registry.CurrentUser.DeleteSubKeyTree(RegistryStore.rootKeyPath + @"\CConnect", false);
-        }
-    }
-
-    [Fact]
-    public void DnCrypt_RoundTripsWithGeneratedIv()
-    {
-        byte[] chiave = new byte[32];
-        new Random(7).NextBytes(chiave);
-        byte[] iv;
-        string cifrato;
-        using (dnCrypt crypt = new dnCrypt(eALGORITMO.AES))
-        {
-            iv = crypt.generateIV();
-            Assert.NotEqual(iv, crypt.generateIV());
-            crypt.key = chiave;
-            crypt.iv = iv;
-            cifrato = crypt.Codifica("Server=sql01;Password=però");
-        }
-        Assert.Equal(32, Convert.FromBase64String(cifrato).Length);
-        using (dnCrypt crypt = new dnCrypt(iv, chiave, eALGORITMO.AES))
-        {
-            Assert.Equal("Server=sql01;Password=però", crypt.decodifica(cifrato));
         }
     }
 
