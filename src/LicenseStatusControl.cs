@@ -95,7 +95,7 @@ public sealed class LicenseStatusControl : XtraUserControl
             }
 
             DateTime expiryDate = DateTime.MinValue;
-            // This runs even after the usage branch above. Only Activated and Trial overwrite the
+            // This runs even after the usage branch above. Only Valid and Registered overwrite the
             // labels, and other states keep what was set above.
             switch (GenuineValidator.GetGenuineStatus())
             {

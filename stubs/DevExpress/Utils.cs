@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -92,14 +91,8 @@ namespace DevExpress.Utils
 
 namespace DevExpress.Utils.Svg
 {
-    // No SVG renderer is rebuilt: an SvgImage keeps its bytes and shows nothing.
-    [Serializable]
-    public class SvgImage
-    {
-        readonly byte[] data;
-        public SvgImage() { data = new byte[0]; }
-        public SvgImage(Stream s) { var m = new MemoryStream(); s.CopyTo(m); data = m.ToArray(); }
-    }
+    // No SVG renderer is rebuilt, and no SVG art ships: an SvgImage shows nothing.
+    public class SvgImage { }
 }
 
 namespace DevExpress.Skins

@@ -18,7 +18,6 @@ namespace Dropbox.Api
         public string AccessToken { get; }
         public string RefreshToken { get; }
         public string State { get; }
-        public override string ToString() { return "access_token=" + AccessToken + "&refresh_token=" + RefreshToken + "&state=" + State; }
     }
 
     public static class DropboxOAuth2Helper

@@ -10,11 +10,11 @@ using Microsoft.SqlServer.Management.Common;
 
 namespace Microsoft.SqlServer.Management.Smo
 {
-    public enum DeviceType { LogicalDevice, Tape, File, Pipe, VirtualDevice, Url }
+    public enum DeviceType { File }
 
-    public enum BackupActionType { Database, Files, Log }
+    public enum BackupActionType { Database }
 
-    public enum BackupTruncateLogType { TruncateOnly, NoTruncate, Truncate }
+    public enum BackupTruncateLogType { Truncate }
 
     public sealed class PercentCompleteEventArgs : ServerMessageEventArgs
     {

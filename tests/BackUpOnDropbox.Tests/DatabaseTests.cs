@@ -32,11 +32,9 @@ public class DatabaseTests
 
     private static void Ready()
     {
-        if (!File.Exists(Db))
-            Call("CreateDatabase", Cs);
+        LocalDb.Ready();
         if (string.IsNullOrEmpty(AppSettings.GetStoredPath()))
             AppSettings.SetStoredPath(Guid.NewGuid().ToString());
-        XpoDefault.DataLayer ??= XpoDefault.GetDataLayer(Cs, AutoCreateOption.None);
     }
 
     private static void Sql(string sql)

@@ -16,11 +16,8 @@ public class MainWindowTests
 {
     private static MainForm Open()
     {
-        // The local database as the first start creates it (CheckDatabase's version stamp needs the program's own version).
-        string cs = AppSettings.GetConnectionString();
-        if (!File.Exists(AppSettings.GetDatabaseFilePath()))
-            typeof(Program).GetMethod("CreateDatabase", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { cs });
-        XpoDefault.DataLayer ??= XpoDefault.GetDataLayer(cs, AutoCreateOption.None);
+        // CheckDatabase's version stamp needs the program's own version.
+        LocalDb.Ready();
         BonusSkins.Register();
         MainForm form = new MainForm();
         TestHost.Answering(() => { form.Show(); Application.DoEvents(); }, m => m.DialogResult = DialogResult.OK);

@@ -7,35 +7,6 @@ using DevExpress.Xpo.DB;
 using DevExpress.XtraEditors;
 using Xunit;
 
-/// <summary>
-/// The local database as the program's first start creates it, and reflection on private members.
-/// </summary>
-internal static class LocalDb
-{
-    internal static void Ready()
-    {
-        string cs = AppSettings.GetConnectionString();
-        if (!File.Exists(AppSettings.GetDatabaseFilePath()))
-            typeof(Program).GetMethod("CreateDatabase", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, new object[] { cs });
-        XpoDefault.DataLayer = XpoDefault.GetDataLayer(cs, AutoCreateOption.None);
-    }
-
-    internal static T Field<T>(object o, string name)
-    {
-        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(o);
-    }
-
-    internal static void SetField(object o, string name, object? value)
-    {
-        o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(o, value);
-    }
-
-    internal static void Call(object o, string name, params object?[] args)
-    {
-        o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(o, args);
-    }
-}
-
 public class SettingsPageTests
 {
     public SettingsPageTests()

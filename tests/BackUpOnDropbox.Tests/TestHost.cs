@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.Xpo;
+using DevExpress.Xpo.DB;
 
 namespace System.Runtime.CompilerServices
 {
@@ -51,5 +54,34 @@ internal static class TestHost
         timer.Start();
         action();
         return seen;
+    }
+}
+
+/// <summary>
+/// The local database as the program's first start creates it, and reflection on private members.
+/// </summary>
+internal static class LocalDb
+{
+    internal static void Ready()
+    {
+        string cs = AppSettings.GetConnectionString();
+        if (!File.Exists(AppSettings.GetDatabaseFilePath()))
+            typeof(Program).GetMethod("CreateDatabase", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, new object[] { cs });
+        XpoDefault.DataLayer = XpoDefault.GetDataLayer(cs, AutoCreateOption.None);
+    }
+
+    internal static T Field<T>(object o, string name)
+    {
+        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(o);
+    }
+
+    internal static void SetField(object o, string name, object? value)
+    {
+        o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(o, value);
+    }
+
+    internal static void Call(object o, string name, params object?[] args)
+    {
+        o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(o, args);
     }
 }

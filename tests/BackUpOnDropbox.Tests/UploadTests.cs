@@ -16,15 +16,6 @@ public class UploadTests
 {
     private static readonly string Cloud = Environment.GetEnvironmentVariable("DROPBOX_STANDIN_DIR");
 
-    // The local database as the first start creates it, and the shared data layer Program sets.
-    private static void Start()
-    {
-        string cs = AppSettings.GetConnectionString();
-        if (!File.Exists(AppSettings.GetDatabaseFilePath()))
-            typeof(Program).GetMethod("CreateDatabase", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { cs });
-        XpoDefault.DataLayer ??= XpoDefault.GetDataLayer(cs, AutoCreateOption.None);
-    }
-
     private static string LocalFile(int length, int seed)
     {
         byte[] data = new byte[length];
@@ -60,7 +51,7 @@ public class UploadTests
     [Fact]
     public void SmallFileGoesInOneRequest()
     {
-        Start();
+        LocalDb.Ready();
         string local = LocalFile(6000, 1);
         DropboxUploader uploader = new DropboxUploader(local, "piccolo");
         uploader.SetRemotePath("/small/one.zip");
@@ -80,7 +71,7 @@ public class UploadTests
     [Fact]
     public void LargeFileGoesThroughSessionAndIsLogged()
     {
-        Start();
+        LocalDb.Ready();
         // 2,000,003 bytes: 50 chunks of 40,001 bytes, the last one shorter.
         string local = LocalFile(2000003, 2);
         DropboxUploader uploader = new DropboxUploader(local, "grande");
@@ -122,7 +113,7 @@ public class UploadTests
     [Fact]
     public void SameNameIsRenamedNotOverwritten()
     {
-        Start();
+        LocalDb.Ready();
         string first = LocalFile(3000, 3), second = LocalFile(3000, 4);
         foreach (string local in new[] { first, second })
         {
