@@ -43,7 +43,7 @@ public sealed class AppSettings2
 
     public static string GetSettingsFileName()
     {
-        return AppSettings2.GetSettingsFolder().Substring(5) + @"\agentSettings";
+        return AppSettings2.GetSettingsFolder().Substring(9) + @"\agentSettings";
     }
 
     public static void SetSetting(string sazienda, string sserver, string sdesc)

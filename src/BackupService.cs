@@ -94,7 +94,7 @@ internal sealed class BackupService
 		{
 			Directory.CreateDirectory(directoryBackup);
 			DirectorySecurity dSecurity = Directory.GetAccessControl(directoryBackup);
-			FileSystemAccessRule pAutorizzazione = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), System.Security.AccessControl.FileSystemRights.Modify | System.Security.AccessControl.FileSystemRights.Synchronize, System.Security.AccessControl.InheritanceFlags.ObjectInherit | System.Security.AccessControl.InheritanceFlags.ContainerInherit, PropagationFlags.None, AccessControlType.Allow);
+			FileSystemAccessRule pAutorizzazione = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.ServiceSid, null), System.Security.AccessControl.FileSystemRights.Modify | System.Security.AccessControl.FileSystemRights.Synchronize, System.Security.AccessControl.InheritanceFlags.ObjectInherit | System.Security.AccessControl.InheritanceFlags.ContainerInherit, PropagationFlags.None, AccessControlType.Allow);
 			dSecurity.AddAccessRule(pAutorizzazione);
 			Directory.SetAccessControl(directoryBackup, dSecurity);
 		}
@@ -111,7 +111,8 @@ internal sealed class BackupService
 		smoBackup.LogTruncation = BackupTruncateLogType.Truncate;
 		smoBackup.Complete += OnFineBackup;
 		smoBackup.PercentComplete += OnPercentComplete;
-		_Messaggi.Add(new BackupState(smoBackup));
+		lock (_Messaggi)
+			_Messaggi.Add(new BackupState(smoBackup));
 		try
 		{
 			smoBackup.SqlBackupAsync(config);
@@ -165,6 +166,7 @@ internal sealed class BackupService
 			switch (BckF.AsyncStatus.ExecutionStatus)
 			{
 				case ExecutionStatus.InProgress:
+					_TimerTask?.Dispose();
 					_TimerTask = new System.Timers.Timer();
 					_TimerTask.Interval = 3000d;
 					_TimerTask.Elapsed += OnProgressBarEnd;
@@ -213,11 +215,13 @@ internal sealed class BackupService
 
 	private void RiduciNumeribackup()
 	{
+		lock (_Messaggi)
 		foreach (BackupState messaggio in _Messaggi)
 		{
 			if (!messaggio.GetIsVerified())
 			{
-				if (messaggio.GetBackup().AsyncStatus.ExecutionStatus == ExecutionStatus.Failed)
+				ExecutionStatus status = messaggio.GetBackup().AsyncStatus.ExecutionStatus;
+				if (status == ExecutionStatus.Failed || status == ExecutionStatus.Succeeded)
 				{
 					if (_NomeBackUp != null)
 					{
@@ -225,7 +229,7 @@ internal sealed class BackupService
 					}
 
 					messaggio.SetIsVerified(true);
-					messaggio.SetIsCancelled(true);
+					messaggio.SetIsCancelled(status == ExecutionStatus.Failed);
 				}
 
 				try

@@ -276,6 +276,10 @@ internal sealed class DropboxUploader
                                     task.dataUltimaModifica = DateTime.Now;
                                     task.Save();
                                     Program.GetMainForm().LogTaskCompletion(task.gid, StringLookup.gx(-129540100), StringLookup.gx(-129540110), StringLookup.gx(-129540133), ImageResources.GetSvgImage2());
+                                    if (this.completedHandler != null)
+                                    {
+                                        this.completedHandler();
+                                    }
                                     result = true;
                                     break;
                                 }
@@ -297,9 +301,11 @@ internal sealed class DropboxUploader
                         catch (ApiException<UploadSessionLookupError> ex)
                         {
                             // The chunk index is derived from the offset the service reports. For
-                            // example, 1,000,000 with 250,000-byte chunks gives 4. The increment
-                            // at the bottom of the loop still runs afterwards.
+                            // example, 1,000,000 with 250,000-byte chunks gives 4. The stream goes
+                            // back to that chunk, which is sent next without the increment below.
                             chunkIndex = Convert.ToInt32(ex.ErrorResponse.AsIncorrectOffset.Value.CorrectOffset / Convert.ToUInt64(chunkSize));
+                            fs.Seek(Convert.ToInt64(chunkSize) * chunkIndex, SeekOrigin.Begin);
+                            continue;
                         }
                         catch (Exception ex)
                         {

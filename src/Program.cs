@@ -210,7 +210,7 @@ internal static class Program
 
     /// <summary>
     /// Creates the database on first run or when its file is missing, and otherwise upgrades the
-    /// schema when the version grows. Returns false only when creation failed.
+    /// schema when the version grows. Returns false only when creation or the upgrade failed.
     /// </summary>
     private static bool CheckDatabase(string dbConnectionString)
     {
@@ -296,8 +296,11 @@ internal static class Program
                     {
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    using ErrorReportForm frm = new ErrorReportForm(new clsErrorHandler(StringLookup.gx(-129537734), ex, StringLookup.gx(-129537760)));
+                    frm.ShowDialog();
+                    return false;
                 }
             }
         }

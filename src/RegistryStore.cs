@@ -55,7 +55,7 @@ internal sealed class RegistryStore
 						return null;
 					}
 
-					using (RegistryKey regkeyrelated = regkeypath.OpenSubKey(relativePath))
+					using (RegistryKey regkeyrelated = string.IsNullOrWhiteSpace(relativePath) ? regkeypath : regkeypath.OpenSubKey(relativePath))
 					{
 						if (regkeyrelated == null)
 						{

@@ -10,7 +10,7 @@ namespace nfbka {
         /// Random.Next excludes its upper bound, so the key number is 1 to 9.
         /// </summary>
         public static string EncryptWithRandomKey( string plainText ) {
-            dnCrypt crypt = new dnCrypt( eALGORITMO.AES );
+            using dnCrypt crypt = new dnCrypt( eALGORITMO.AES );
             // A fresh IV is generated for each call and written into the output so decryption can
             // rebuild it.
             byte[] key = crypt.generateIV();
@@ -40,7 +40,7 @@ namespace nfbka {
                 // The first two characters of part one are the key number, and the rest is the
                 // Base64 IV.
                 int aesKeyNumber = int.Parse( array[ 0 ].Substring( 0, 2 ) );
-                dnCrypt dnCrypt = new dnCrypt( Convert.FromBase64String( array[ 0 ].Substring( 2 ) ),
+                using dnCrypt dnCrypt = new dnCrypt( Convert.FromBase64String( array[ 0 ].Substring( 2 ) ),
                     Convert.FromBase64String( GetKeyBase64( aesKeyNumber ) ), eALGORITMO.AES );
                 return dnCrypt.decodifica( array[ 1 ] );
             }

@@ -1,7 +1,8 @@
 // Stand-in for SMO's backup (Microsoft.SqlServer.Management.Smo). The "server" is a folder:
 // $SQLSERVER_STANDIN_DIR (default: "sqlserver-standin" under the local application-data folder)
 // holds one subfolder per server (the connection's DataSource) with one "<database>.mdf" per
-// database. A backup copies that file into each device file on a worker thread.
+// database. A backup copies that file into each device file on a worker thread. As with a server's
+// last message, Complete is raised while AsyncStatus still shows InProgress; the final status follows.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -107,8 +108,8 @@ namespace Microsoft.SqlServer.Management.Smo
             catch (Exception)
             {
             }
-            AsyncStatus.ExecutionStatus = result;
             Complete?.Invoke(this, new ServerMessageEventArgs(null));
+            AsyncStatus.ExecutionStatus = result;
         }
     }
 }

@@ -26,6 +26,7 @@ public class MakerClassesTests
             Riavvia();
             Assert.True(GenuineValidator.LoadActivationFlag());
             Assert.Equal("Office 2019 Colorful", AppSettings.GetStoredKey());
+            Assert.Equal(AppSettings2.GetAssemblyTitle() + @"\agentSettings", AppSettings2.GetSettingsFileName());
         }
         finally
         {
@@ -49,6 +50,10 @@ public class MakerClassesTests
             Assert.Equal((short)1, conn.sqlAuthType);
             Assert.Equal("sa", conn.dbUserName);
             Assert.Equal("segreta", conn.dbPass);
+            // Values written with no relative path sit on the base key itself and read back from it.
+            RegistryStore.WriteValues("CConnect", null, new Dictionary<string, string> { ["dbName"] = "Radice" });
+            Assert.Equal("Radice", RegistryStore.ReadValues("CConnect", null)["dbName"]);
+            Assert.Equal("Radice", RegistryStore.ReadValues("CConnect", " ")["dbName"]);
         }
         finally
         {

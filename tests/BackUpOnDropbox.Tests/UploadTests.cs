@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
+using Dropbox.Api;
 using nfbka_db;
 using Xunit;
 
@@ -79,6 +80,8 @@ public class UploadTests
         List<int> counts = new List<int>(), chunks = new List<int>();
         uploader.AddChunkCount(counts.Add);
         uploader.AddChunkUploaded(chunks.Add);
+        int completed = 0;
+        uploader.AddCompleted(() => completed++);
 
         // The history row is written by MainForm, which registers itself as Program creates it.
         MainForm form = new MainForm();
@@ -92,6 +95,7 @@ public class UploadTests
             Program.SetMainForm(null);
         }
         Assert.Equal(new[] { 50 }, counts);
+        Assert.Equal(1, completed);
         // The last chunk commits the file and is not reported.
         Assert.Equal(Enumerable.Range(0, 49), chunks);
         Assert.Equal(File.ReadAllBytes(local), File.ReadAllBytes(InCloud("/large/big.zip")));
@@ -108,6 +112,37 @@ public class UploadTests
             Assert.Equal(StringLookup.gx(-129540100), history.stato);
             Assert.Equal("grande", history.descrizione);
         }
+    }
+
+    [Fact]
+    public void AChunkTheServiceLacksIsSentAgainFromItsOffset()
+    {
+        LocalDb.Ready();
+        string local = LocalFile(3990, 5);
+        DropboxUploader uploader = new DropboxUploader(local, "ripreso");
+        uploader.SetRemotePath("/again/resent.zip");
+        using DropboxClient client = new DropboxClient(null, null, null);
+        using FileStream fs = File.OpenRead(local);
+        // The service holds only the first 1,000-byte chunk while the task record says more is done.
+        string sessionId = client.Files.UploadSessionStartAsync(false, null, null, new MemoryStream(File.ReadAllBytes(local), 0, 1000)).Result.SessionId;
+        Guid gid = Guid.NewGuid();
+        using (Session session = new Session())
+            new ongoingTasks(session) { gid = gid, dataCreazione = DateTime.Now, dataUltimaModifica = DateTime.Now, remoteFile = "/again/resent.zip", localFile = local, nDone = 1, chunkSize = 1000, descrizione = "ripreso", dbSession = sessionId }.Save();
+
+        MainForm form = new MainForm();
+        try
+        {
+            MethodInfo chunked = typeof(DropboxUploader).GetMethod("UploadInChunksAsync", BindingFlags.NonPublic | BindingFlags.Instance)!;
+            Task<bool> upload = Task.Run(() => (Task<bool>)chunked.Invoke(uploader, new object[] { "/again/resent.zip", fs, client, gid, 1000 }));
+            Assert.True(upload.Wait(TimeSpan.FromSeconds(20)));
+            Assert.True(upload.Result);
+        }
+        finally
+        {
+            form.Dispose();
+            Program.SetMainForm(null);
+        }
+        Assert.Equal(File.ReadAllBytes(local), File.ReadAllBytes(InCloud("/again/resent.zip")));
     }
 
     [Fact]
