@@ -13,32 +13,32 @@ internal sealed class AppSettings
     {
     }
 
-    internal static string GetUserName()
+    internal static string GetArchiveSourceFolder()
     {
         return DatabaseSettingsStore.GetValue(StringLookup.gx(-129543662), string.Empty);
     }
 
-    internal static void SetUserName(string value)
+    internal static void SetArchiveSourceFolder(string value)
     {
         DatabaseSettingsStore.SetValue(StringLookup.gx(-129543662), value);
     }
 
-    internal static string GetCompanyName()
+    internal static string GetDatabaseName()
     {
         return DatabaseSettingsStore.GetValue(StringLookup.gx(-129543678), string.Empty);
     }
 
-    internal static void SetCompanyName(string value)
+    internal static void SetDatabaseName(string value)
     {
         DatabaseSettingsStore.SetValue(StringLookup.gx(-129543678), value);
     }
 
-    internal static string GetDataFolder()
+    internal static string GetServerName()
     {
         return DatabaseSettingsStore.GetValue(StringLookup.gx(-129543566), string.Empty);
     }
 
-    internal static void SetDataFolder(string value)
+    internal static void SetServerName(string value)
     {
         DatabaseSettingsStore.SetValue(StringLookup.gx(-129543566), value);
     }
@@ -46,79 +46,79 @@ internal sealed class AppSettings
     /// <summary>
     /// Returns 0 when nothing is stored.
     /// </summary>
-    internal static short GetRetryCount()
+    internal static short GetSqlAuthType()
     {
         return DatabaseSettingsStore.GetValue(StringLookup.gx(-129543582), (short)0);
     }
 
-    internal static void SetRetryCount(short value)
+    internal static void SetSqlAuthType(short value)
     {
         DatabaseSettingsStore.SetValue(StringLookup.gx(-129543582), value);
     }
 
     /// <summary>
-    /// The key is a fixed prefix plus the name, so each name gets its own entry. GetTimeoutFor must
+    /// The key is a fixed prefix plus the name, so each name gets its own entry. GetScheduledTime must
     /// be given the same name, and it returns TimeSpan.Zero when nothing is stored.
     /// </summary>
-    internal static void SetTimeoutFor(TimeSpan timeout, string name)
+    internal static void SetScheduledTime(TimeSpan time, string name)
     {
-        DatabaseSettingsStore.SetValue(StringLookup.gx(-129543601) + name, timeout);
+        DatabaseSettingsStore.SetValue(StringLookup.gx(-129543601) + name, time);
     }
 
-    internal static string GetStoredKey()
+    internal static string GetSkinName()
     {
         return AppSettings2.GetSettings().getValue(StringLookup.gx(-129543613), string.Empty, StringLookup.gx(-129543504));
     }
 
-    internal static void SetStoredKey(string value)
+    internal static void SetSkinName(string value)
     {
         AppSettings2.GetSettings().setValue(StringLookup.gx(-129543613), value, StringLookup.gx(-129543504));
     }
 
     /// <summary>
-    /// Shares its section with the stored key, while GetStoredPath uses a different one.
+    /// Shares its section with the skin name, while GetInstallationGuid uses a different one.
     /// </summary>
-    internal static string GetStoredServer()
+    internal static string GetPaletteName()
     {
         return AppSettings2.GetSettings().getValue(StringLookup.gx(-129543518), string.Empty, StringLookup.gx(-129543504));
     }
 
-    internal static void SetStoredServer(string value)
+    internal static void SetPaletteName(string value)
     {
         AppSettings2.GetSettings().setValue(StringLookup.gx(-129543518), value, StringLookup.gx(-129543504));
     }
 
-    internal static TimeSpan GetTimeoutFor(string name)
+    internal static TimeSpan GetScheduledTime(string name)
     {
         return DatabaseSettingsStore.GetValue(StringLookup.gx(-129543601) + name, default(TimeSpan));
     }
 
-    internal static string GetLastUser()
+    internal static string GetDbUserName()
     {
         return DatabaseSettingsStore.GetValue(StringLookup.gx(-129543536), string.Empty);
     }
 
-    internal static void SetLastUser(string value)
+    internal static void SetDbUserName(string value)
     {
         DatabaseSettingsStore.SetValue(StringLookup.gx(-129543536), value);
     }
 
-    internal static string GetLastDatabase()
+    internal static string GetDbPassword()
     {
         return DatabaseSettingsStore.GetValue(StringLookup.gx(-129543552), string.Empty);
     }
 
-    internal static void SetLastDatabase(string value)
+    internal static void SetDbPassword(string value)
     {
         DatabaseSettingsStore.SetValue(StringLookup.gx(-129543552), value);
     }
 
-    internal static string GetStoredPath()
+    internal static string GetInstallationGuid()
     {
         return AppSettings2.GetSettings().getValue(StringLookup.gx(-129543440), string.Empty, StringLookup.gx(-129537852));
     }
 
-    internal static void SetStoredPath(string value)
+    internal static void SetInstallationGuid(string value)
     {
         AppSettings2.GetSettings().setValue(StringLookup.gx(-129543440), value, StringLookup.gx(-129537852));
     }
@@ -141,22 +141,22 @@ internal sealed class AppSettings
         return SQLiteConnectionProvider.GetConnectionString(AppSettings.GetDatabaseFilePath());
     }
 
-    internal static string GetBackupFolder()
+    internal static string GetAccessToken()
     {
         return DatabaseSettingsStore.GetValue(StringLookup.gx(-129543456), string.Empty);
     }
 
-    internal static void SetBackupFolder(string value)
+    internal static void SetAccessToken(string value)
     {
         DatabaseSettingsStore.SetValue(StringLookup.gx(-129543456), value);
     }
 
-    internal static string GetLogFolder()
+    internal static string GetRefreshToken()
     {
         return DatabaseSettingsStore.GetValue(StringLookup.gx(-129543472), string.Empty);
     }
 
-    internal static void SetLogFolder(string value)
+    internal static void SetRefreshToken(string value)
     {
         DatabaseSettingsStore.SetValue(StringLookup.gx(-129543472), value);
     }

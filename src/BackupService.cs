@@ -13,38 +13,38 @@ using Microsoft.SqlServer.Management.Smo;
 internal sealed class BackupService
 {
 	internal delegate void ProgressCallback(int v);
-	internal delegate void ErrorCallback(string Nome);
+	internal delegate void BackupEndedCallback(string Nome);
 	
-	private List<BackupState> _Messaggi;
-	private ErrorCallback _NomeBackUp;
+	private List<BackupState> _Backups;
+	private BackupEndedCallback _FineBackup;
 	private ProgressCallback _InfoProgressBar;
 	private System.Timers.Timer _TimerTask;
 	internal BackupService()
 	{
-		_Messaggi = new List<BackupState>();
+		_Backups = new List<BackupState>();
 	}
 
-	internal void AddDeviceCallback(ErrorCallback h)
+	internal void AddDeviceCallback(BackupEndedCallback h)
 	{
-		ErrorCallback d2, d1 = _NomeBackUp;
+		BackupEndedCallback d2, d1 = _FineBackup;
 		do
 		{
 
 			d2 = d1;
 			Delegate combine = Delegate.Combine(d2, h);
-			d1 = System.Threading.Interlocked.CompareExchange(ref _NomeBackUp, (ErrorCallback) combine, d2);
+			d1 = System.Threading.Interlocked.CompareExchange(ref _FineBackup, (BackupEndedCallback) combine, d2);
 		} while (d1 != d2);
 	}
 
-	internal void RemoveDeviceCallback(ErrorCallback h)
+	internal void RemoveDeviceCallback(BackupEndedCallback h)
 	{
-		ErrorCallback d2, d1 = _NomeBackUp;
+		BackupEndedCallback d2, d1 = _FineBackup;
 		do
 		{
 
 			d2 = d1;
 			Delegate remove = Delegate.Remove(d2, h);
-			d1 = System.Threading.Interlocked.CompareExchange(ref _NomeBackUp, (ErrorCallback) remove, d2);
+			d1 = System.Threading.Interlocked.CompareExchange(ref _FineBackup, (BackupEndedCallback) remove, d2);
 		} while (d1 != d2);
 	}
 
@@ -75,20 +75,20 @@ internal sealed class BackupService
 	internal void StartBackup()
 	{
 		SqlConnectionStringBuilder _SqlStringConn = new SqlConnectionStringBuilder();
-		_SqlStringConn.DataSource = AppSettings.GetDataFolder();
-		_SqlStringConn.InitialCatalog = AppSettings.GetCompanyName();
-		if (AppSettings.GetRetryCount() == 0)
+		_SqlStringConn.DataSource = AppSettings.GetServerName();
+		_SqlStringConn.InitialCatalog = AppSettings.GetDatabaseName();
+		if (AppSettings.GetSqlAuthType() == 0)
 		{
 			_SqlStringConn.IntegratedSecurity = true;
 		}
 		else
 		{
-			_SqlStringConn.UserID = AppSettings.GetLastUser();
-			_SqlStringConn.Password = AppSettings.GetLastDatabase();
+			_SqlStringConn.UserID = AppSettings.GetDbUserName();
+			_SqlStringConn.Password = AppSettings.GetDbPassword();
 		}
 
 		_SqlStringConn.TrustServerCertificate = true;
-		Server config = new Server(new ServerConnection(new SqlConnection(_SqlStringConn.ConnectionString)));
+		Server server = new Server(new ServerConnection(new SqlConnection(_SqlStringConn.ConnectionString)));
 		string directoryBackup = Path.Combine(AppSettings.GetAppDataFolder(), StringLookup.gx(-129546875));
 		if (!Directory.Exists(directoryBackup))
 		{
@@ -99,23 +99,23 @@ internal sealed class BackupService
 			Directory.SetAccessControl(directoryBackup, dSecurity);
 		}
 
-		string nameFile = string.Format(StringLookup.gx(-129546764), AppSettings.GetCompanyName(), DateTime.Now);
+		string nameFile = string.Format(StringLookup.gx(-129546764), AppSettings.GetDatabaseName(), DateTime.Now);
 		string destinationWithFolder = Path.Combine(directoryBackup, nameFile);
 		Backup smoBackup = new Backup();
 		smoBackup.Action = BackupActionType.Database;
 		smoBackup.BackupSetDescription = StringLookup.gx(-129546799);
-		smoBackup.Database = AppSettings.GetCompanyName();
+		smoBackup.Database = AppSettings.GetDatabaseName();
 		BackupDeviceItem dest = new BackupDeviceItem(destinationWithFolder, DeviceType.File);
 		smoBackup.Devices.Add(dest);
 		smoBackup.Incremental = false;
 		smoBackup.LogTruncation = BackupTruncateLogType.Truncate;
 		smoBackup.Complete += OnFineBackup;
 		smoBackup.PercentComplete += OnPercentComplete;
-		lock (_Messaggi)
-			_Messaggi.Add(new BackupState(smoBackup));
+		lock (_Backups)
+			_Backups.Add(new BackupState(smoBackup));
 		try
 		{
-			smoBackup.SqlBackupAsync(config);
+			smoBackup.SqlBackupAsync(server);
 		}
 		catch (Exception exc)
 		{
@@ -129,7 +129,7 @@ internal sealed class BackupService
 		}
 	}
 
-	private void OnProgressBarEnd(object state, ElapsedEventArgs e)
+	private void OnTimerElapsed(object state, ElapsedEventArgs e)
 	{
 		RiduciNumeribackup();
 	}
@@ -169,11 +169,11 @@ internal sealed class BackupService
 					_TimerTask?.Dispose();
 					_TimerTask = new System.Timers.Timer();
 					_TimerTask.Interval = 3000d;
-					_TimerTask.Elapsed += OnProgressBarEnd;
+					_TimerTask.Elapsed += OnTimerElapsed;
 					_TimerTask.Enabled = true;
 					return;
 				case ExecutionStatus.Failed:
-					BackupState failed = _Messaggi.Find(x => x.GetBackup().Devices[0].Name == BckF.Devices[0].Name);
+					BackupState failed = _Backups.Find(x => x.GetBackup().Devices[0].Name == BckF.Devices[0].Name);
 					if (failed != null)
 					{
 						failed.SetIsVerified(true);
@@ -181,7 +181,7 @@ internal sealed class BackupService
 					}
 					break;
 				case ExecutionStatus.Succeeded:
-					BackupState succeeded = _Messaggi.Find(x => x.GetBackup().Devices[0].Name == BckF.Devices[0].Name);
+					BackupState succeeded = _Backups.Find(x => x.GetBackup().Devices[0].Name == BckF.Devices[0].Name);
 					if (succeeded != null)
 					{
 						succeeded.SetIsVerified(true);
@@ -197,39 +197,39 @@ internal sealed class BackupService
 			throw;
 		}
 
-		if (_NomeBackUp != null)
+		if (_FineBackup != null)
 		{
-			_NomeBackUp.Invoke(BckF.Devices[0].Name);
+			_FineBackup.Invoke(BckF.Devices[0].Name);
 		}
 	}
 
 	internal bool HasRunningBackups()
 	{
-		if (_Messaggi == null)
+		if (_Backups == null)
 		{
 			return false;
 		}
 
-		return _Messaggi.AsEnumerable().Count(x => !x.GetIsVerified()) > 0;
+		return _Backups.AsEnumerable().Count(x => !x.GetIsVerified()) > 0;
 	}
 
 	private void RiduciNumeribackup()
 	{
-		lock (_Messaggi)
-		foreach (BackupState messaggio in _Messaggi)
+		lock (_Backups)
+		foreach (BackupState state in _Backups)
 		{
-			if (!messaggio.GetIsVerified())
+			if (!state.GetIsVerified())
 			{
-				ExecutionStatus status = messaggio.GetBackup().AsyncStatus.ExecutionStatus;
+				ExecutionStatus status = state.GetBackup().AsyncStatus.ExecutionStatus;
 				if (status == ExecutionStatus.Failed || status == ExecutionStatus.Succeeded)
 				{
-					if (_NomeBackUp != null)
+					if (_FineBackup != null)
 					{
-						_NomeBackUp(messaggio.GetBackup().Devices[0].Name);
+						_FineBackup(state.GetBackup().Devices[0].Name);
 					}
 
-					messaggio.SetIsVerified(true);
-					messaggio.SetIsCancelled(status == ExecutionStatus.Failed);
+					state.SetIsVerified(true);
+					state.SetIsCancelled(status == ExecutionStatus.Failed);
 				}
 
 				try
@@ -256,24 +256,24 @@ internal sealed class BackupService
 
 	internal static bool IsConfigurationValid()
 	{
-		if (string.IsNullOrWhiteSpace(AppSettings.GetDataFolder()))
+		if (string.IsNullOrWhiteSpace(AppSettings.GetServerName()))
 		{
 			return false;
 		}
 
-		if (string.IsNullOrWhiteSpace(AppSettings.GetCompanyName()))
+		if (string.IsNullOrWhiteSpace(AppSettings.GetDatabaseName()))
 		{
 			return false;
 		}
 
-		if (AppSettings.GetRetryCount() == 1)
+		if (AppSettings.GetSqlAuthType() == 1)
 		{
-			if (string.IsNullOrWhiteSpace(AppSettings.GetLastUser()))
+			if (string.IsNullOrWhiteSpace(AppSettings.GetDbUserName()))
 			{
 				return false;
 			}
 
-			if (string.IsNullOrWhiteSpace(AppSettings.GetLastDatabase()))
+			if (string.IsNullOrWhiteSpace(AppSettings.GetDbPassword()))
 			{
 				return false;
 			}

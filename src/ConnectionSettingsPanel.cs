@@ -30,12 +30,12 @@ public sealed class ConnectionSettingsPanel : XtraUserControl
 
     internal void LoadSettings()
     {
-        txtServer.Text = AppSettings.GetDataFolder();
-        txtDatabase.Text = AppSettings.GetCompanyName();
-        // RetryCount is the list index: 0 a Windows login, 1 a SQL Server login.
-        cbLogin.SelectedIndex = AppSettings.GetRetryCount();
-        txtUser.Text = AppSettings.GetLastUser();
-        txtPassword.Text = AppSettings.GetLastDatabase();
+        txtServer.Text = AppSettings.GetServerName();
+        txtDatabase.Text = AppSettings.GetDatabaseName();
+        // SqlAuthType is the list index: 0 a Windows login, 1 a SQL Server login.
+        cbLogin.SelectedIndex = AppSettings.GetSqlAuthType();
+        txtUser.Text = AppSettings.GetDbUserName();
+        txtPassword.Text = AppSettings.GetDbPassword();
     }
 
     private void OnLoginChanged(object? sender, EventArgs e)
@@ -46,11 +46,11 @@ public sealed class ConnectionSettingsPanel : XtraUserControl
 
     private void OnSaveClick(object? sender, EventArgs e)
     {
-        AppSettings.SetDataFolder(txtServer.Text);
-        AppSettings.SetCompanyName(txtDatabase.Text);
-        AppSettings.SetRetryCount((short)cbLogin.SelectedIndex);
-        AppSettings.SetLastUser(txtUser.Text);
-        AppSettings.SetLastDatabase(txtPassword.Text);
+        AppSettings.SetServerName(txtServer.Text);
+        AppSettings.SetDatabaseName(txtDatabase.Text);
+        AppSettings.SetSqlAuthType((short)cbLogin.SelectedIndex);
+        AppSettings.SetDbUserName(txtUser.Text);
+        AppSettings.SetDbPassword(txtPassword.Text);
         if (!BackupService.IsConfigurationValid())
         {
             XtraMessageBox.Show("Configurazione non valida." + Environment.NewLine + "Completare le impostazioni.",

@@ -103,15 +103,12 @@ public sealed class DropboxLoginForm : XtraForm
         m_accessToken = value;
     }
 
-    /// <summary>
-    /// These two read and write the same field that sign-in fills from GetRefreshToken.
-    /// </summary>
-    internal string GetAccountUid()
+    internal string GetRefreshToken()
     {
         return m_refreshToken;
     }
 
-    internal void SetAccountUid(string value)
+    internal void SetRefreshToken(string value)
     {
         m_refreshToken = value;
     }

@@ -130,7 +130,7 @@ internal sealed class DropboxUploader
         {
             using (FileStream fileStream = File.Open(this.localFile, FileMode.Open, FileAccess.Read))
             {
-                using (DropboxClient dropboxClient = new DropboxClient(Program.GetDatabaseName(), Program.GetProductName(), Program.GetCompanyName()))
+                using (DropboxClient dropboxClient = new DropboxClient(Program.GetRefreshToken(), Program.GetProductName(), Program.GetCompanyName()))
                 {
                     DateTime start = DateTime.Now;
                     // Files of 512,000 bytes or less go in one request, with no task record and no

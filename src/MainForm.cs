@@ -87,8 +87,8 @@ public sealed partial class MainForm : RibbonForm {
 
         try
         {
-            string skinStyle = AppSettings.GetStoredKey();
-            string palette = AppSettings.GetStoredServer();
+            string skinStyle = AppSettings.GetSkinName();
+            string palette = AppSettings.GetPaletteName();
             if (!string.IsNullOrWhiteSpace(skinStyle))
             {
                 // A stored palette is applied only together with its skin; without one, only the
@@ -106,7 +106,7 @@ public sealed partial class MainForm : RibbonForm {
 
     private void MainForm_Load(object sender, EventArgs e)
     {
-        if (string.IsNullOrWhiteSpace(AppSettings.GetDataFolder()))
+        if (string.IsNullOrWhiteSpace(AppSettings.GetServerName()))
         {
             timerAvvio.Enabled = false;
             XtraMessageBox.Show("Cartella dati non configurata." + Environment.NewLine + "Completare le impostazioni.",
@@ -408,8 +408,8 @@ public sealed partial class MainForm : RibbonForm {
         {
             // Skin and palette are saved before the close prompt, so they persist even if the
             // close is then cancelled. They are read back in the constructor.
-            AppSettings.SetStoredKey(DevExpress.LookAndFeel.UserLookAndFeel.Default.SkinName);
-            AppSettings.SetStoredServer(DevExpress.LookAndFeel.UserLookAndFeel.Default.ActiveSvgPaletteName);
+            AppSettings.SetSkinName(DevExpress.LookAndFeel.UserLookAndFeel.Default.SkinName);
+            AppSettings.SetPaletteName(DevExpress.LookAndFeel.UserLookAndFeel.Default.ActiveSvgPaletteName);
         }
         catch (Exception)
         {

@@ -23,15 +23,15 @@ using nfbka_db;
 internal static class Program
     {
     /// <summary>
-    /// Loaded from the backup-folder setting at startup, replaced after sign-in, and returned by
-    /// GetConnectionString.
+    /// Loaded from the access-token setting at startup, replaced after sign-in, and returned by
+    /// GetAccessToken.
     /// </summary>
     private static string? accessToken;
     /// <summary>
-    /// Loaded from the log-folder setting. When it is blank at startup, the sign-in dialog is
-    /// shown. GetDatabaseName returns it.
+    /// Loaded from the refresh-token setting. When it is blank at startup, the sign-in dialog is
+    /// shown. GetRefreshToken returns it.
     /// </summary>
-    private static string? accountUid;
+    private static string? refreshToken;
 
     // ==================================================================================
     // Gestione della sessione dell'applicazione
@@ -117,26 +117,26 @@ internal static class Program
             frm.ShowDialog();
         }
 
-        // With no data folder stored, the connection details are copied from nf_getCConnect.
-        // Failures there are ignored, and the user name setting is written either way.
-        if (string.IsNullOrWhiteSpace(AppSettings.GetDataFolder()))
+        // With no server name stored, the connection details are copied from nf_getCConnect.
+        // Failures there are ignored, and the archive source folder is written either way.
+        if (string.IsNullOrWhiteSpace(AppSettings.GetServerName()))
         {
             try
             {
                 nf_getCConnect conn = new nf_getCConnect();
                 conn.ENT = true;
 
-                AppSettings.SetCompanyName(conn.dbName);
-                AppSettings.SetDataFolder(conn.DataSourceName);
-                AppSettings.SetRetryCount(conn.sqlAuthType);
-                AppSettings.SetLastUser(conn.dbUserName);
-                AppSettings.SetLastDatabase(conn.dbPass);
+                AppSettings.SetDatabaseName(conn.dbName);
+                AppSettings.SetServerName(conn.DataSourceName);
+                AppSettings.SetSqlAuthType(conn.sqlAuthType);
+                AppSettings.SetDbUserName(conn.dbUserName);
+                AppSettings.SetDbPassword(conn.dbPass);
             }
             catch (Exception)
             {
             }
 
-            AppSettings.SetUserName(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), StringLookup.gx(-129537913), StringLookup.gx(-129537806)));
+            AppSettings.SetArchiveSourceFolder(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), StringLookup.gx(-129537913), StringLookup.gx(-129537806)));
         }
 
         // With AutoCreateOption.None this layer never creates or alters tables. Schema changes
@@ -145,15 +145,15 @@ internal static class Program
         // Clears the shared default session so that none is reused.
         XpoDefault.Session = null;
 
-        accessToken = AppSettings.GetBackupFolder();
-        accountUid = AppSettings.GetLogFolder();
+        accessToken = AppSettings.GetAccessToken();
+        refreshToken = AppSettings.GetRefreshToken();
 
         // ===================================================================================
         // Impostazioni iniziali del programma
         // ===================================================================================
-        if (string.IsNullOrWhiteSpace(accountUid))
+        if (string.IsNullOrWhiteSpace(refreshToken))
         {
-            SelectDatabaseSettings();
+            SelectDropboxAccount();
         }
 
         // When not licensed and there is no activation flag, the form is shown and its result
@@ -187,10 +187,10 @@ internal static class Program
     // ===================================================================================
     // Impostazioni iniziali del programma
     // ===================================================================================
-    internal static void SelectDatabaseSettings()
+    internal static void SelectDropboxAccount()
     {
         using DropboxLoginForm uFirstLoad = new DropboxLoginForm();
-        // Cancelling keeps the stored token and account id unchanged.
+        // Cancelling keeps the stored tokens unchanged.
         if (uFirstLoad.ShowDialog() != DialogResult.OK)
             return;
 
@@ -198,13 +198,13 @@ internal static class Program
         if (!string.IsNullOrWhiteSpace(uFirstLoad.GetAccessToken()))
         {
             accessToken = uFirstLoad.GetAccessToken();
-            AppSettings.SetBackupFolder(accessToken);
+            AppSettings.SetAccessToken(accessToken);
         }
 
-        if (!string.IsNullOrWhiteSpace(uFirstLoad.GetAccountUid()))
+        if (!string.IsNullOrWhiteSpace(uFirstLoad.GetRefreshToken()))
         {
-            accountUid = uFirstLoad.GetAccountUid();
-            AppSettings.SetLogFolder(accountUid);
+            refreshToken = uFirstLoad.GetRefreshToken();
+            AppSettings.SetRefreshToken(refreshToken);
         }
     }
 
@@ -216,14 +216,14 @@ internal static class Program
     {
         AppSettings2.GetSettings().getValue(StringLookup.gx(-129537835), string.Empty, StringLookup.gx(-129537852));
 
-        // An empty stored path marks the first run. The GUID and version are saved only after
+        // An empty installation GUID marks the first run. The GUID and version are saved only after
         // creation succeeds, so a failed run retries on the next start.
-        if (string.IsNullOrWhiteSpace(AppSettings.GetStoredPath()))
+        if (string.IsNullOrWhiteSpace(AppSettings.GetInstallationGuid()))
         {
             try
             {
                 CreateDatabase(dbConnectionString);
-                AppSettings.SetStoredPath(Guid.NewGuid().ToString());
+                AppSettings.SetInstallationGuid(Guid.NewGuid().ToString());
                 AppSettings.SetAppVersion(Application.ProductVersion);
             }
             catch (Exception ex)
@@ -238,11 +238,11 @@ internal static class Program
                 nf_getCConnect conn = new nf_getCConnect();
                 conn.ENT = true;
 
-                AppSettings.SetDataFolder(conn.DataSourceName);
-                AppSettings.SetCompanyName(conn.dbName);
-                AppSettings.SetRetryCount(conn.sqlAuthType);
-                AppSettings.SetLastUser(conn.dbUserName);
-                AppSettings.SetLastDatabase(conn.dbPass);
+                AppSettings.SetServerName(conn.DataSourceName);
+                AppSettings.SetDatabaseName(conn.dbName);
+                AppSettings.SetSqlAuthType(conn.sqlAuthType);
+                AppSettings.SetDbUserName(conn.dbUserName);
+                AppSettings.SetDbPassword(conn.dbPass);
             }
             catch (Exception)
             {
@@ -444,29 +444,23 @@ internal static class Program
         mainForm = value;
     }
 
-    /// <summary>
-    /// Returns accessToken, not a database connection string.
-    /// </summary>
-    public static string? GetConnectionString()
+    public static string? GetAccessToken()
     {
         return accessToken;
     }
 
-    public static void SetConnectionString(string? value)
+    public static void SetAccessToken(string? value)
     {
         accessToken = value;
     }
 
-    /// <summary>
-    /// Returns accountUid.
-    /// </summary>
-    public static string? GetDatabaseName()
+    public static string? GetRefreshToken()
     {
-        return accountUid;
+        return refreshToken;
     }
 
-    public static void SetDatabaseName(string? value)
+    public static void SetRefreshToken(string? value)
     {
-        accountUid = value;
+        refreshToken = value;
     }
 }

@@ -37,7 +37,7 @@ public sealed class TimeRangeControl : XtraUserControl
         // ================================================
         // Backup del mattino
         // ================================================
-        TimeSpan stime = AppSettings.GetTimeoutFor(StringLookup.gx(-129545001));
+        TimeSpan stime = AppSettings.GetScheduledTime(StringLookup.gx(-129545001));
         // A value of up to 10 ticks counts as unset. Such a time is neither shown nor scheduled,
         // and the editor keeps its designer value.
         if (stime.Ticks > 10L)
@@ -50,7 +50,7 @@ public sealed class TimeRangeControl : XtraUserControl
         // ================================================
         // Backup del pomeriggio
         // ================================================
-        TimeSpan stime2 = AppSettings.GetTimeoutFor(StringLookup.gx(-129549767));
+        TimeSpan stime2 = AppSettings.GetScheduledTime(StringLookup.gx(-129549767));
         if (stime2.Ticks > 10L)
         {
             AfternoonBackup.EditValue = new DateTime(stime2.Ticks);
@@ -81,7 +81,7 @@ public sealed class TimeRangeControl : XtraUserControl
         // The key is the one LoadTimes reads for this editor.
         string ids = s == MorningBackup ? StringLookup.gx(-129545001) : StringLookup.gx(-129549767);
         TimeSpan timeOfDay = ((DateTime)s.EditValue).TimeOfDay;
-        AppSettings.SetTimeoutFor(timeOfDay, ids);
+        AppSettings.SetScheduledTime(timeOfDay, ids);
         ScheduleBackup(timeOfDay, ids);
     }
 

@@ -74,7 +74,7 @@ namespace nfbka {
             }
 
             // The whole step is skipped quietly when the base folder does not exist.
-            string baseFolder = Path.Combine( AppSettings.GetUserName(), StringLookup.GetString( -129541996 ), StringLookup.GetString( -129542007 ) );
+            string baseFolder = Path.Combine( AppSettings.GetArchiveSourceFolder(), StringLookup.GetString( -129541996 ), StringLookup.GetString( -129542007 ) );
             if ( !Directory.Exists( baseFolder ) ) {
                 return;
             }
@@ -91,7 +91,7 @@ namespace nfbka {
         }
 
         private void AddFolderFiles() {
-            string dir = Path.Combine( AppSettings.GetUserName(), StringLookup.GetString( -129541996 ), StringLookup.GetString( -129541920 ) );
+            string dir = Path.Combine( AppSettings.GetArchiveSourceFolder(), StringLookup.GetString( -129541996 ), StringLookup.GetString( -129541920 ) );
             if ( !Directory.Exists( dir ) ) {
                 return;
             }

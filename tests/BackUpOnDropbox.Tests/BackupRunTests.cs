@@ -56,9 +56,9 @@ public class BackupRunTests
     // One run as a schedule timer starts it; returns the row the history page then shows.
     private static nfbka_db.log? Run(string database)
     {
-        AppSettings.SetDataFolder("SRV");
-        AppSettings.SetCompanyName(database);
-        AppSettings.SetRetryCount(0);
+        AppSettings.SetServerName("SRV");
+        AppSettings.SetDatabaseName(database);
+        AppSettings.SetSqlAuthType(0);
         string backups = Path.Combine(AppSettings.GetAppDataFolder(), StringLookup.gx(-129546875));
         if (Directory.Exists(backups))
             Directory.Delete(backups, true);

@@ -11,8 +11,8 @@ public class BackupServiceTests
     public BackupServiceTests()
     {
         LocalDb.Ready();
-        AppSettings.SetDataFolder("SRV");
-        AppSettings.SetRetryCount(0);
+        AppSettings.SetServerName("SRV");
+        AppSettings.SetSqlAuthType(0);
         string folder = Path.Combine(AppSettings.GetAppDataFolder(), StringLookup.gx(-129546875));
         Directory.CreateDirectory(folder);
         backupFile = Path.Combine(folder, StringLookup.gx(-129546764));
@@ -35,7 +35,7 @@ public class BackupServiceTests
     [Fact]
     public void TheDatabaseIsCopiedIntoTheBackupFolder()
     {
-        AppSettings.SetCompanyName("Ditta");
+        AppSettings.SetDatabaseName("Ditta");
         string server = Path.Combine(Environment.GetEnvironmentVariable("SQLSERVER_STANDIN_DIR")!, "SRV");
         Directory.CreateDirectory(server);
         byte[] data = new byte[100000];
@@ -54,7 +54,7 @@ public class BackupServiceTests
     [Fact]
     public void AMissingDatabaseFailsAndStillReportsItsDevice()
     {
-        AppSettings.SetCompanyName("Assente");
+        AppSettings.SetDatabaseName("Assente");
         Assert.Equal(backupFile, Run(new List<int>()));
         Assert.False(File.Exists(backupFile));
     }

@@ -33,8 +33,8 @@ public class DatabaseTests
     private static void Ready()
     {
         LocalDb.Ready();
-        if (string.IsNullOrEmpty(AppSettings.GetStoredPath()))
-            AppSettings.SetStoredPath(Guid.NewGuid().ToString());
+        if (string.IsNullOrEmpty(AppSettings.GetInstallationGuid()))
+            AppSettings.SetInstallationGuid(Guid.NewGuid().ToString());
     }
 
     private static void Sql(string sql)
@@ -69,7 +69,7 @@ public class DatabaseTests
 
     private static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
-    // The first-run branch (no stored path) also saves Application.ProductVersion, which under the
+    // The first-run branch (no installation GUID) also saves Application.ProductVersion, which under the
     // test host is not a version; the file and tables come from CreateDatabase on both branches.
     [Fact]
     public void DeletedFileIsRecreatedWithItsTablesAfterAWarning()
@@ -98,12 +98,12 @@ public class DatabaseTests
     public void SettingsAreThereAfterARestart()
     {
         Ready();
-        AppSettings.SetCompanyName("Prima S.r.l.");
-        AppSettings.SetCompanyName("Seconda S.r.l.");
+        AppSettings.SetDatabaseName("Prima S.r.l.");
+        AppSettings.SetDatabaseName("Seconda S.r.l.");
         // A new start builds a new data layer.
         typeof(DatabaseSettingsStore).GetField("dataLayer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
-        Assert.Equal("Seconda S.r.l.", AppSettings.GetCompanyName());
+        Assert.Equal("Seconda S.r.l.", AppSettings.GetDatabaseName());
     }
 
     [Fact]
@@ -151,7 +151,7 @@ public class DatabaseTests
     public void MissingTableIsASchemaErrorAndCreateDatabaseRestoresItKeepingTheFile()
     {
         Ready();
-        AppSettings.SetLastUser("utente");
+        AppSettings.SetDbUserName("utente");
         Sql("DROP TABLE log");
         MainForm form = new MainForm();
         try
@@ -162,7 +162,7 @@ public class DatabaseTests
             // Answering No to "overwrite?" keeps the file and applies the schema onto it.
             Assert.NotNull(TestHost.Answering(() => Call("CreateDatabase", Cs), m => m.DialogResult = DialogResult.No));
             Assert.Contains("log", Tables());
-            Assert.Equal("utente", AppSettings.GetLastUser());
+            Assert.Equal("utente", AppSettings.GetDbUserName());
         }
         finally
         {

@@ -95,7 +95,7 @@ public class MainWindowTests
         // Closing may ask about uploads other tests left open.
         TestHost.Answering(() => form.Close(), m => m.DialogResult = DialogResult.Yes);
         Program.SetMainForm(null);
-        Assert.Equal(skin.Text, AppSettings.GetStoredKey());
-        Assert.Equal(palette.Text, AppSettings.GetStoredServer());
+        Assert.Equal(skin.Text, AppSettings.GetSkinName());
+        Assert.Equal(palette.Text, AppSettings.GetPaletteName());
     }
 }

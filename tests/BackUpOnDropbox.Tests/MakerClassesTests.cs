@@ -18,20 +18,20 @@ public class MakerClassesTests
     public void ActivationFlagAndSkin_AreReadBackAfterRestart()
     {
         bool flag = GenuineValidator.LoadActivationFlag();
-        string skin = AppSettings.GetStoredKey();
+        string skin = AppSettings.GetSkinName();
         try
         {
             GenuineValidator.SaveActivationFlag(true);
-            AppSettings.SetStoredKey("Office 2019 Colorful");
+            AppSettings.SetSkinName("Office 2019 Colorful");
             Riavvia();
             Assert.True(GenuineValidator.LoadActivationFlag());
-            Assert.Equal("Office 2019 Colorful", AppSettings.GetStoredKey());
+            Assert.Equal("Office 2019 Colorful", AppSettings.GetSkinName());
             Assert.Equal(AppSettings2.GetAssemblyTitle() + @"\agentSettings", AppSettings2.GetSettingsFileName());
         }
         finally
         {
             GenuineValidator.SaveActivationFlag(flag);
-            AppSettings.SetStoredKey(skin);
+            AppSettings.SetSkinName(skin);
         }
     }
 

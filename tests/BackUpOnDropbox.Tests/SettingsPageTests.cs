@@ -44,11 +44,11 @@ public class SettingsPageTests
         Assert.Equal(1, LocalDb.Field<ComboBox>(again, "cbLogin").SelectedIndex);
         Assert.Equal("sa", LocalDb.Field<TextEdit>(again, "txtUser").Text);
         Assert.Equal("segreta", LocalDb.Field<TextEdit>(again, "txtPassword").Text);
-        Assert.Equal(@"SRV\SQL", AppSettings.GetDataFolder());
-        Assert.Equal("Ditta", AppSettings.GetCompanyName());
-        Assert.Equal(1, AppSettings.GetRetryCount());
-        Assert.Equal("sa", AppSettings.GetLastUser());
-        Assert.Equal("segreta", AppSettings.GetLastDatabase());
+        Assert.Equal(@"SRV\SQL", AppSettings.GetServerName());
+        Assert.Equal("Ditta", AppSettings.GetDatabaseName());
+        Assert.Equal(1, AppSettings.GetSqlAuthType());
+        Assert.Equal("sa", AppSettings.GetDbUserName());
+        Assert.Equal("segreta", AppSettings.GetDbPassword());
     }
 
     [Fact]
