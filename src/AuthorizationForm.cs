@@ -58,8 +58,7 @@ public sealed class AuthorizationForm : DevExpress.XtraEditors.XtraForm
             }
             try
             {
-                var exchangeTask = Dropbox.Api.DropboxOAuth2Helper.ProcessCodeFlowAsync(code, Program.GetProductName(), Program.GetCompanyName(), this.redirectUri.ToString(), (System.Net.Http.HttpClient)null, (string)null);
-                var response = exchangeTask.Result;
+                var response = Dropbox.Api.DropboxOAuth2Helper.ProcessCodeFlowAsync(code, Program.GetDropboxAppKey(), Program.GetDropboxAppSecret(), this.redirectUri, null, null).Result;
                 this.accessToken = response.AccessToken;
                 this.refreshToken = response.RefreshToken;
                 // Setting DialogResult ends the modal ShowDialog with OK once the tokens are

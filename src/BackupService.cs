@@ -177,7 +177,7 @@ internal sealed class BackupService
 					if (failed != null)
 					{
 						failed.SetIsVerified(true);
-						failed.SetIsCancelled(true);
+						failed.SetIsFailed(true);
 					}
 					break;
 				case ExecutionStatus.Succeeded:
@@ -185,7 +185,7 @@ internal sealed class BackupService
 					if (succeeded != null)
 					{
 						succeeded.SetIsVerified(true);
-						succeeded.SetIsCancelled(false);
+						succeeded.SetIsFailed(false);
 					}
 					break;
 				case ExecutionStatus.Inactive:
@@ -229,7 +229,7 @@ internal sealed class BackupService
 					}
 
 					state.SetIsVerified(true);
-					state.SetIsCancelled(status == ExecutionStatus.Failed);
+					state.SetIsFailed(status == ExecutionStatus.Failed);
 				}
 
 				try

@@ -2,7 +2,7 @@ using Microsoft.SqlServer.Management.Smo;
 
 internal sealed class BackupState
 {
-    private bool isCancelled;
+    private bool isFailed;
 
     private Backup backup;
 
@@ -15,7 +15,7 @@ internal sealed class BackupState
     internal BackupState()
     {
         isVerified = false;
-        isCancelled = false;
+        isFailed = false;
     }
 
     internal BackupState(Backup a)
@@ -34,14 +34,14 @@ internal sealed class BackupState
         isVerified = a;
     }
 
-    public bool GetIsCancelled()
+    public bool GetIsFailed()
     {
-        return isCancelled;
+        return isFailed;
     }
 
-    public void SetIsCancelled(bool a)
+    public void SetIsFailed(bool a)
     {
-        isCancelled = a;
+        isFailed = a;
     }
 
     public Backup GetBackup()

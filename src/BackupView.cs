@@ -44,7 +44,7 @@ public sealed class BackupView : XtraUserControl
     {
         DateTime start = DateTime.Now;
         int chunks = 100;
-        bool session = false;
+        bool usedSession = false;
         try
         {
             ShowProgress("Backup del database", 0, 100);
@@ -59,10 +59,10 @@ public sealed class BackupView : XtraUserControl
             // A failed backup leaves no file, so no archive is written and the upload throws.
             await archiver.SaveAsync();
             DropboxUploader uploader = new DropboxUploader(archiver.GetArchivePath(), serv);
-            uploader.AddChunkCount(n => { chunks = n; session = true; });
+            uploader.AddChunkCount(n => { chunks = n; usedSession = true; });
             uploader.AddChunkUploaded(i => ShowProgress("Caricamento su Dropbox", i, chunks));
             // The session path writes its own row as it completes, so only a one-request upload writes one here.
-            uploader.AddCompleted(() => { if (!session) Program.GetMainForm().LogTaskEvent(StringLookup.gx(-129540100), uploader.GetRemotePath(), start, serv, StringLookup.gx(-129540110), StringLookup.gx(-129540133), ImageResources.GetSvgImage2()); });
+            uploader.AddCompleted(() => { if (!usedSession) Program.GetMainForm().LogTaskEvent(StringLookup.gx(-129540100), uploader.GetRemotePath(), start, serv, StringLookup.gx(-129540110), StringLookup.gx(-129540133), ImageResources.GetSvgImage2()); });
             await uploader.UploadAsync();
         }
         catch (Exception ex)

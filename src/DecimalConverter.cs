@@ -36,12 +36,12 @@ public sealed class DecimalConverter
             throw new Exception("La lunghezza attesa non è 16 byte");
         }
 
-        int[] i = new int[4];
+        int[] bits = new int[4];
         for (int j = 0; j <= 15; j += 4)
         {
-            i[j / 4] = BitConverter.ToInt32(decBytes, j);
+            bits[j / 4] = BitConverter.ToInt32(decBytes, j);
         }
 
-        return new decimal(i);
+        return new decimal(bits);
     }
 }

@@ -55,7 +55,7 @@ public sealed class DropboxLoginForm : XtraForm
         var oauth = new AuthorizationForm(
             DropboxOAuth2Helper.GetAuthorizeUri(
                 OAuthResponseType.Code,
-                Program.GetProductName(),
+                Program.GetDropboxAppKey(),
                 "http://localhost",
                 state,
                 false,

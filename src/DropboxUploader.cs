@@ -130,7 +130,7 @@ internal sealed class DropboxUploader
         {
             using (FileStream fileStream = File.Open(this.localFile, FileMode.Open, FileAccess.Read))
             {
-                using (DropboxClient dropboxClient = new DropboxClient(Program.GetRefreshToken(), Program.GetProductName(), Program.GetCompanyName()))
+                using (DropboxClient dropboxClient = new DropboxClient(Program.GetRefreshToken(), Program.GetDropboxAppKey(), Program.GetDropboxAppSecret()))
                 {
                     DateTime start = DateTime.Now;
                     // Files of 512,000 bytes or less go in one request, with no task record and no
@@ -150,15 +150,13 @@ internal sealed class DropboxUploader
                             {
                                 this.completedHandler();
                             }
-                            result = true;
-                            return result;
+                            return true;
                         }
                         catch (Exception ex)
                         {
                             new clsErrorHandler(StringLookup.gx(-129540471), ex).handleErrorSilently();
                             Program.GetMainForm().LogTaskEvent(StringLookup.gx(-129540367), this.remoteFile, start, this.description, StringLookup.gx(-129540374), StringLookup.gx(-129540394), ImageResources.GetSvgImage5());
-                            result = false;
-                            return result;
+                            return false;
                         }
                     }
                     // The file is split into about 50 chunks. For example, 10,000,000 bytes gives
@@ -364,9 +362,9 @@ internal sealed class DropboxUploader
 
     private ChunkCountHandler chunkCountHandler;
 
-    internal delegate void ChunkUploadedHandler(int p0);
+    internal delegate void ChunkUploadedHandler(int chunkIndex);
 
-    internal delegate void ChunkCountHandler(int p0);
+    internal delegate void ChunkCountHandler(int chunkCount);
 
     internal delegate void CompletedHandler();
 }

@@ -48,12 +48,12 @@ internal sealed class FileEntry
         m_fileName = val;
     }
 
-    public string GetDescription()
+    public string GetRelativeFilePath()
     {
         return m_relativeFilePath;
     }
 
-    public void SetDescription(string val)
+    public void SetRelativeFilePath(string val)
     {
         m_relativeFilePath = val;
     }

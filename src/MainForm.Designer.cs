@@ -32,8 +32,8 @@ sealed partial class MainForm {
         barButtonItem2 = new DevExpress.XtraBars.BarButtonItem();
         skinDropDownButtonItem1 = new DevExpress.XtraBars.SkinDropDownButtonItem();
         skinPaletteRibbonGalleryBarItem1 = new DevExpress.XtraBars.SkinPaletteRibbonGalleryBarItem();
-        biImpostazioni = new DevExpress.XtraBars.BarButtonItem();
         biStartStop = new DevExpress.XtraBars.BarButtonItem();
+        biImpostazioni = new DevExpress.XtraBars.BarButtonItem();
         BarButtonItemAbout = new DevExpress.XtraBars.BarButtonItem();
         barButtonItemCloud = new DevExpress.XtraBars.BarButtonItem();
         tuttiGliAtti = new DevExpress.XtraBars.BarButtonItem();
@@ -76,7 +76,7 @@ sealed partial class MainForm {
         // 
         ribbonControl1.EmptyAreaImageOptions.ImagePadding = new System.Windows.Forms.Padding(35, 39, 35, 39);
         ribbonControl1.ExpandCollapseItem.Id = 0;
-        ribbonControl1.Items.AddRange(new DevExpress.XtraBars.BarItem[] { ribbonControl1.ExpandCollapseItem, ribbonControl1.SearchEditItem, skinRibbonGalleryBarItem1, barButtonItem1, barButtonItem2, skinDropDownButtonItem1, skinPaletteRibbonGalleryBarItem1, biImpostazioni, biStartStop, BarButtonItemAbout, barButtonItemCloud, tuttiGliAtti, barButtonItem2Exit });
+        ribbonControl1.Items.AddRange(new DevExpress.XtraBars.BarItem[] { ribbonControl1.ExpandCollapseItem, ribbonControl1.SearchEditItem, skinRibbonGalleryBarItem1, barButtonItem1, barButtonItem2, skinDropDownButtonItem1, skinPaletteRibbonGalleryBarItem1, biStartStop, biImpostazioni, BarButtonItemAbout, barButtonItemCloud, tuttiGliAtti, barButtonItem2Exit });
         ribbonControl1.Location = new System.Drawing.Point(0, 0);
         ribbonControl1.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
         ribbonControl1.MaxItemId = 52;
@@ -118,22 +118,22 @@ sealed partial class MainForm {
         skinPaletteRibbonGalleryBarItem1.Id = 47;
         skinPaletteRibbonGalleryBarItem1.Name = "skinPaletteRibbonGalleryBarItem1";
         // 
-        // biImpostazioni
-        // 
-        biImpostazioni.Caption = "Start backup agent";
-        biImpostazioni.Id = 46;
-        biImpostazioni.ImageOptions.Image = ImageResources.GetBitmap1();
-        biImpostazioni.Name = "biImpostazioni";
-        biImpostazioni.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.All;
-        biImpostazioni.ItemClick += biImpostazioni_ItemClick;
-        // 
         // biStartStop
         // 
-        biStartStop.Caption = "Impostazioni";
-        biStartStop.Id = 47;
-        biStartStop.ImageOptions.SvgImage = ImageResources.GetSvgImage11();
+        biStartStop.Caption = "Start backup agent";
+        biStartStop.Id = 46;
+        biStartStop.ImageOptions.Image = ImageResources.GetBitmap1();
         biStartStop.Name = "biStartStop";
+        biStartStop.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.All;
         biStartStop.ItemClick += biStartStop_ItemClick;
+        // 
+        // biImpostazioni
+        // 
+        biImpostazioni.Caption = "Impostazioni";
+        biImpostazioni.Id = 47;
+        biImpostazioni.ImageOptions.SvgImage = ImageResources.GetSvgImage11();
+        biImpostazioni.Name = "biImpostazioni";
+        biImpostazioni.ItemClick += biImpostazioni_ItemClick;
         // 
         // BarButtonItemAbout
         // 
@@ -177,7 +177,7 @@ sealed partial class MainForm {
         // rpgOperazioni
         // 
         rpgOperazioni.ItemLinks.Add(barButtonItemCloud);
-        rpgOperazioni.ItemLinks.Add(biImpostazioni);
+        rpgOperazioni.ItemLinks.Add(biStartStop);
         rpgOperazioni.ItemLinks.Add(tuttiGliAtti);
         rpgOperazioni.Name = "rpgOperazioni";
         rpgOperazioni.Text = "Operazioni";
@@ -197,7 +197,7 @@ sealed partial class MainForm {
         // 
         // ribbonPageGroup2
         // 
-        ribbonPageGroup2.ItemLinks.Add(biStartStop);
+        ribbonPageGroup2.ItemLinks.Add(biImpostazioni);
         ribbonPageGroup2.ItemLinks.Add(BarButtonItemAbout);
         ribbonPageGroup2.Name = "ribbonPageGroup2";
         ribbonPageGroup2.Text = "Impostazioni";
@@ -393,11 +393,11 @@ sealed partial class MainForm {
     private DevExpress.XtraBars.SkinPaletteRibbonGalleryBarItem skinPaletteRibbonGalleryBarItem1;
     private DevExpress.XtraBars.Ribbon.RibbonPage ribbonPage1;
     private DevExpress.XtraBars.Ribbon.RibbonPageGroup rpgOperazioni;
-    private DevExpress.XtraBars.BarButtonItem biImpostazioni;
+    private DevExpress.XtraBars.BarButtonItem biStartStop;
     private DevExpress.XtraBars.Navigation.NavigationPage navigationPageRun;
     private BackupView ucSchedulerOnOff;
     private nfbka.LogViewControl ucJobHistory;
-    private DevExpress.XtraBars.BarButtonItem biStartStop;
+    private DevExpress.XtraBars.BarButtonItem biImpostazioni;
     private ConnectionSettingsPanel ucImpostazioni;
     private System.Windows.Forms.Timer timerAvvio;
     private DevExpress.XtraBars.Alerter.AlertControl alertControl1;

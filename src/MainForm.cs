@@ -119,11 +119,11 @@ public sealed partial class MainForm : RibbonForm {
 
     private void disableButtons()
     {
-        biImpostazioni.Enabled = false;
         biStartStop.Enabled = false;
+        biImpostazioni.Enabled = false;
     }
 
-    private void biImpostazioni_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
+    private void biStartStop_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
         // The run page opens only with a valid configuration; otherwise the user is sent to
         // settings.
         if (!BackupService.IsConfigurationValid())
@@ -138,7 +138,7 @@ public sealed partial class MainForm : RibbonForm {
         ucSchedulerOnOff.ResetView();
         navigationFrame1.SelectedPage = navigationPageRun;
     }
-    /* biImpostazioni_ItemClick() */
+    /* biStartStop_ItemClick() */
 
     internal void ShowOverview()
     {
@@ -179,7 +179,7 @@ public sealed partial class MainForm : RibbonForm {
     }
     /* navigationFrame1_SelectedPageChanged() */
 
-    private void biStartStop_ItemClick(object sender, ItemClickEventArgs e)
+    private void biImpostazioni_ItemClick(object sender, ItemClickEventArgs e)
     {
         navigationFrame1.SelectedPage = navigationPageImpostazioni;
     }
@@ -188,7 +188,7 @@ public sealed partial class MainForm : RibbonForm {
         navigationFrame1.SelectedPage = navigationPageAbout;
     }
 
-    internal void ScheduleNotification(TimeSpan time, string serv)
+    internal void ScheduleBackup(TimeSpan time, string serv)
     {
         DateTime now = DateTime.Now;
         // Delay is measured against today's clock only, so a time already past today schedules
@@ -210,7 +210,6 @@ public sealed partial class MainForm : RibbonForm {
 
     private void scheduleTimer(ref System.Threading.Timer timer, TimeSpan dueTime, string serv)
     {
-        string message = serv;
         // Dispose the previous timer first so each slot has at most one pending callback.
         if (timer != null)
         {
@@ -219,7 +218,7 @@ public sealed partial class MainForm : RibbonForm {
         }
         // An infinite period makes this a one-shot timer. The callback runs on a thread-pool
         // thread, not the UI thread.
-        timer = new System.Threading.Timer(state => TimerCallback("Avvio pianificato: " + message), null, dueTime, Timeout.InfiniteTimeSpan);
+        timer = new System.Threading.Timer(state => TimerCallback("Avvio pianificato: " + serv), null, dueTime, Timeout.InfiniteTimeSpan);
     }
 
     private void TimerCallback(string serv)
@@ -264,17 +263,17 @@ public sealed partial class MainForm : RibbonForm {
         showRunPage();
     }/* TimerCallback() */
 
-    internal void LogTaskCompletion(Guid gidParaMigraToLightHub, string strState, string msgTitle, string msg, SvgImage img_)
+    internal void LogTaskCompletion(Guid taskGid, string strState, string msgTitle, string msg, SvgImage img_)
     {
-        Session handTxlogTaskRemaningUpdate = new DevExpress.Xpo.Session();
+        Session session = new DevExpress.Xpo.Session();
         try
         {
-            nfbka_db.log handTskLog = new nfbka_db.log(handTxlogTaskRemaningUpdate);
+            nfbka_db.log handTskLog = new nfbka_db.log(session);
             handTskLog.gid = System.Guid.NewGuid();
             handTskLog.dataCreazione = System.DateTime.Now;
             handTskLog.dataUltimaModifica = System.DateTime.Now;
 
-            nfbka_db.ongoingTasks openedTask = handTxlogTaskRemaningUpdate.GetObjectByKey<ongoingTasks>(gidParaMigraToLightHub);
+            nfbka_db.ongoingTasks openedTask = session.GetObjectByKey<ongoingTasks>(taskGid);
             // With no matching open task nothing is logged, no alert is shown and the history is
             // not refreshed.
             if (openedTask != null)
@@ -289,26 +288,26 @@ public sealed partial class MainForm : RibbonForm {
                 handTskLog.Save();
 
                 ShowAlert(msgTitle, msg, img_, false);
-                logDBUpdate();
+                RefreshHistory();
             }
         }
         finally
         {
-            handTxlogTaskRemaningUpdate.Dispose();
+            session.Dispose();
         }
     }/* LogTaskCompletion() */
 
-    private void logDBUpdate()
+    private void RefreshHistory()
     {
         ucJobHistory.RefreshData();
     }
 
     internal void LogTaskEvent(string strState, string strRemoteFile, DateTime startAgentExec, string description, string msgTitle, string msg, SvgImage img_)
     {
-        Session handTxlogTaskEvent = new DevExpress.Xpo.Session();
+        Session session = new DevExpress.Xpo.Session();
         try
         {
-            nfbka_db.log handTskLog = new nfbka_db.log(handTxlogTaskEvent);
+            nfbka_db.log handTskLog = new nfbka_db.log(session);
             handTskLog.gid = System.Guid.NewGuid();
             handTskLog.dataCreazione = System.DateTime.Now;
             handTskLog.dataUltimaModifica = System.DateTime.Now;
@@ -321,12 +320,12 @@ public sealed partial class MainForm : RibbonForm {
         }
         finally
         {
-            handTxlogTaskEvent.Dispose();
+            session.Dispose();
         }
         // The alert and refresh follow only a successful Save; an exception from Save propagates
         // after the session is disposed.
         ShowAlert(msgTitle, msg, img_, false);
-        logDBUpdate();
+        RefreshHistory();
     }/* LogTaskEvent() */
 
     internal void ShowAlert(string msgTitle, string msg, DevExpress.Utils.Svg.SvgImage img_, bool openPopUp_)
@@ -383,7 +382,7 @@ public sealed partial class MainForm : RibbonForm {
         {
             // Both times at zero ticks means no schedule is set, so the schedule page is shown
             // instead of minimising.
-            if (ucTimeRange.GetStartTime().Ticks == 0 && ucTimeRange.GetEndTime().Ticks == 0)
+            if (ucTimeRange.GetMorningTime().Ticks == 0 && ucTimeRange.GetAfternoonTime().Ticks == 0)
                 navigationFrame1.SelectedPage = navigationPageSchedule;
             else
                 this.WindowState = FormWindowState.Minimized;

@@ -421,12 +421,12 @@ internal static class Program
         }
     }
 
-    internal static string GetProductName()
+    internal static string GetDropboxAppKey()
     {
         return StringLookup.gx(-129537036);
     }
 
-    internal static string GetCompanyName()
+    internal static string GetDropboxAppSecret()
     {
         return StringLookup.gx(-129537054);
     }

@@ -4,15 +4,15 @@ public sealed class ResultEventArgs : EventArgs
 {
 	public void SetData(ResultData value)
 	{
-		_Exception = value;
+		_data = value;
 	}
-	private ResultData _Exception;
+	private ResultData _data;
 	public ResultEventArgs()
 	{
 	}
 
 	public ResultData GetData()
 	{
-		return _Exception;
+		return _data;
 	}
 }

@@ -37,31 +37,31 @@ public sealed class TimeRangeControl : XtraUserControl
         // ================================================
         // Backup del mattino
         // ================================================
-        TimeSpan stime = AppSettings.GetScheduledTime(StringLookup.gx(-129545001));
+        TimeSpan morningTime = AppSettings.GetScheduledTime(StringLookup.gx(-129545001));
         // A value of up to 10 ticks counts as unset. Such a time is neither shown nor scheduled,
         // and the editor keeps its designer value.
-        if (stime.Ticks > 10L)
+        if (morningTime.Ticks > 10L)
         {
             // Only the time of day is used; the date part is 1 January of year 1.
-            MorningBackup.EditValue = new DateTime(stime.Ticks);
-            ScheduleBackup(stime, StringLookup.gx(-129545001));
+            MorningBackup.EditValue = new DateTime(morningTime.Ticks);
+            ScheduleBackup(morningTime, StringLookup.gx(-129545001));
         }
 
         // ================================================
         // Backup del pomeriggio
         // ================================================
-        TimeSpan stime2 = AppSettings.GetScheduledTime(StringLookup.gx(-129549767));
-        if (stime2.Ticks > 10L)
+        TimeSpan afternoonTime = AppSettings.GetScheduledTime(StringLookup.gx(-129549767));
+        if (afternoonTime.Ticks > 10L)
         {
-            AfternoonBackup.EditValue = new DateTime(stime2.Ticks);
-            ScheduleBackup(stime2, StringLookup.gx(-129549767));
+            AfternoonBackup.EditValue = new DateTime(afternoonTime.Ticks);
+            ScheduleBackup(afternoonTime, StringLookup.gx(-129549767));
         }
     }
 
-    private void ScheduleBackup(TimeSpan ntime, string IDS)
+    private void ScheduleBackup(TimeSpan time, string key)
     {
         // Nothing is scheduled while no main form is registered.
-        Program.GetMainForm()?.ScheduleNotification(ntime, IDS);
+        Program.GetMainForm()?.ScheduleBackup(time, key);
     }
 
     private void OnTimeValidated(object? sender, EventArgs e)
@@ -79,19 +79,19 @@ public sealed class TimeRangeControl : XtraUserControl
         }
 
         // The key is the one LoadTimes reads for this editor.
-        string ids = s == MorningBackup ? StringLookup.gx(-129545001) : StringLookup.gx(-129549767);
+        string key = s == MorningBackup ? StringLookup.gx(-129545001) : StringLookup.gx(-129549767);
         TimeSpan timeOfDay = ((DateTime)s.EditValue).TimeOfDay;
-        AppSettings.SetScheduledTime(timeOfDay, ids);
-        ScheduleBackup(timeOfDay, ids);
+        AppSettings.SetScheduledTime(timeOfDay, key);
+        ScheduleBackup(timeOfDay, key);
     }
 
-    internal DateTime GetStartTime()
+    internal DateTime GetMorningTime()
     {
         // Assumes EditValue holds a DateTime; a null value throws on the cast.
         return (DateTime)MorningBackup.EditValue;
     }
 
-    internal DateTime GetEndTime()
+    internal DateTime GetAfternoonTime()
     {
         return (DateTime)AfternoonBackup.EditValue;
     }

@@ -138,8 +138,7 @@ namespace nfbka {
 
             // The zip is written on a worker thread, so progress callbacks do not run on the UI
             // thread.
-            Task task  = Task.Factory.StartNew( writer.WriteArchive );
-            await task;
+            await Task.Factory.StartNew( writer.WriteArchive );
         }
 
         private void OnSaveProgress( object sender, SaveProgressEventArgs e ) {
@@ -183,9 +182,8 @@ namespace nfbka {
                     zipFile.SaveProgress                += owner.OnSaveProgress;
                     foreach ( FileEntry entry in owner.files ) {
                         filesAdded++;
-                        // The second argument is the directory path inside the archive, not a
-                        // comment.
-                        zipFile.AddFile( entry.GetFilePath(), entry.GetDescription() );
+                        // The second argument is the directory path inside the archive.
+                        zipFile.AddFile( entry.GetFilePath(), entry.GetRelativeFilePath() );
                     }
 
                     // SaveProgress events fire during Save, which is what drives the progress
@@ -194,7 +192,7 @@ namespace nfbka {
                 }
                 finally {
                     if ( zipFile != null ) {
-                        ( ( System.IDisposable )zipFile ).Dispose();
+                        zipFile.Dispose();
                     }
                 }
             }

@@ -13,12 +13,12 @@ namespace nfbka {
             using dnCrypt crypt = new dnCrypt( eALGORITMO.AES );
             // A fresh IV is generated for each call and written into the output so decryption can
             // rebuild it.
-            byte[] key = crypt.generateIV();
-            int num = new Random().Next( 1, 10 );
-            crypt.key = Convert.FromBase64String( GetKeyBase64( num ) );
-            crypt.iv = key;
+            byte[] iv = crypt.generateIV();
+            int keyNumber = new Random().Next( 1, 10 );
+            crypt.key = Convert.FromBase64String( GetKeyBase64( keyNumber ) );
+            crypt.iv = iv;
             string encoded = crypt.Codifica( plainText );
-            return string.Format( StringLookup.GetString( -129541074 ), num, Convert.ToBase64String( key ),
+            return string.Format( StringLookup.GetString( -129541074 ), keyNumber, Convert.ToBase64String( iv ),
                 encoded );
         }
 
@@ -26,23 +26,23 @@ namespace nfbka {
         /// Only string.Empty short-circuits; null falls through and fails at Split.
         /// </summary>
         public static string DecryptWithRandomKey( string encryptedText ) {
-            if ( !( encryptedText != string.Empty ) ) {
+            if ( encryptedText == string.Empty ) {
                 return string.Empty;
             }
 
             // The input must split on '|' into exactly two parts, otherwise this throws.
-            string[] array = encryptedText.Split( new char[] { '|' } );
-            if ( System.Linq.Enumerable.Count( array ) != 2 ) {
+            string[] parts = encryptedText.Split( new char[] { '|' } );
+            if ( System.Linq.Enumerable.Count( parts ) != 2 ) {
                 throw new Exception( StringLookup.GetString( -129541094 ) );
             }
 
             try {
                 // The first two characters of part one are the key number, and the rest is the
                 // Base64 IV.
-                int aesKeyNumber = int.Parse( array[ 0 ].Substring( 0, 2 ) );
-                using dnCrypt dnCrypt = new dnCrypt( Convert.FromBase64String( array[ 0 ].Substring( 2 ) ),
+                int aesKeyNumber = int.Parse( parts[ 0 ].Substring( 0, 2 ) );
+                using dnCrypt dnCrypt = new dnCrypt( Convert.FromBase64String( parts[ 0 ].Substring( 2 ) ),
                     Convert.FromBase64String( GetKeyBase64( aesKeyNumber ) ), eALGORITMO.AES );
-                return dnCrypt.decodifica( array[ 1 ] );
+                return dnCrypt.decodifica( parts[ 1 ] );
             }
             catch ( Exception ) {
                 throw;

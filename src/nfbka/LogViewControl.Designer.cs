@@ -20,11 +20,11 @@ namespace nfbka {
         private GridColumn denominazioneColumn;
         private GridColumn tipoProtocolloColumn;
         private GridColumn destTipoIndirizzoColumn;
-        private GridColumn loggingColumn;
+        private GridColumn dataFineColumn;
         private GridColumn destIndirizzoColumn;
         private GridColumn dataColumn;
-        private GridColumn totaleColumn;
-        private GridColumn totaleImponibileColumn;
+        private GridColumn statoColumn;
+        private GridColumn descrizioneColumn;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -55,11 +55,11 @@ namespace nfbka {
             denominazioneColumn = new GridColumn();
             tipoProtocolloColumn = new GridColumn();
             destTipoIndirizzoColumn = new GridColumn();
-            loggingColumn = new GridColumn();
+            dataFineColumn = new GridColumn();
             destIndirizzoColumn = new GridColumn();
             dataColumn = new GridColumn();
-            totaleColumn = new GridColumn();
-            totaleImponibileColumn = new GridColumn();
+            statoColumn = new GridColumn();
+            descrizioneColumn = new GridColumn();
             documentTypeLabel = new DevExpress.XtraEditors.LabelControl();
             rootGroup = new DevExpress.XtraLayout.LayoutControlGroup();
             labelLayoutItem = new DevExpress.XtraLayout.LayoutControlItem();
@@ -107,8 +107,8 @@ namespace nfbka {
             // 
             // gridView1
             // 
-            gridView.Columns.AddRange( new GridColumn[] { uidColumn, denominazioneColumn, tipoProtocolloColumn, destTipoIndirizzoColumn, loggingColumn, destIndirizzoColumn, dataColumn, totaleColumn
-            , totaleImponibileColumn} );
+            gridView.Columns.AddRange( new GridColumn[] { uidColumn, denominazioneColumn, tipoProtocolloColumn, destTipoIndirizzoColumn, dataFineColumn, destIndirizzoColumn, dataColumn, statoColumn
+            , descrizioneColumn} );
             gridView.GridControl = grid;
             gridView.Name = "gridView1";
             gridView.OptionsBehavior.ReadOnly = true;
@@ -134,13 +134,13 @@ namespace nfbka {
             destTipoIndirizzoColumn.FieldName = "destTipoIndirizzo";
             destTipoIndirizzoColumn.Name = StringLookup.GetString( -129534776 );
             // 
-            // loggingColumn
+            // dataFineColumn
             // 
-            loggingColumn.FieldName = "dataFine";
-            loggingColumn.Name = "loggingColumn";
-            loggingColumn.Visible = true;
-            loggingColumn.VisibleIndex = 1;
-            loggingColumn.Width = 230;
+            dataFineColumn.FieldName = "dataFine";
+            dataFineColumn.Name = "dataFineColumn";
+            dataFineColumn.Visible = true;
+            dataFineColumn.VisibleIndex = 1;
+            dataFineColumn.Width = 230;
             // 
             // destIndirizzoColumn
             // 
@@ -159,25 +159,25 @@ namespace nfbka {
             dataColumn.VisibleIndex = 0;
             dataColumn.Width = 166;
             // 
-            // totaleColumn
+            // statoColumn
             // 
-            totaleColumn.DisplayFormat.FormatString = "N2";
-            totaleColumn.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            totaleColumn.FieldName = "stato";
-            totaleColumn.Name = "totaleColumn";
-            totaleColumn.Visible = true;
-            totaleColumn.VisibleIndex = 3;
-            totaleColumn.Width = 144;
+            statoColumn.DisplayFormat.FormatString = "N2";
+            statoColumn.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            statoColumn.FieldName = "stato";
+            statoColumn.Name = "statoColumn";
+            statoColumn.Visible = true;
+            statoColumn.VisibleIndex = 3;
+            statoColumn.Width = 144;
             // 
-            // totaleImponibileColumn
+            // descrizioneColumn
             // 
-            totaleImponibileColumn.DisplayFormat.FormatString = "N2";
-            totaleImponibileColumn.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            totaleImponibileColumn.FieldName = "descrizione";
-            totaleImponibileColumn.Name = "totaleImponibileColumn";
-            totaleImponibileColumn.Visible = true;
-            totaleImponibileColumn.VisibleIndex = 4;
-            totaleImponibileColumn.Width = 150;
+            descrizioneColumn.DisplayFormat.FormatString = "N2";
+            descrizioneColumn.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            descrizioneColumn.FieldName = "descrizione";
+            descrizioneColumn.Name = "descrizioneColumn";
+            descrizioneColumn.Visible = true;
+            descrizioneColumn.VisibleIndex = 4;
+            descrizioneColumn.Width = 150;
             // 
             // documentType
             // 

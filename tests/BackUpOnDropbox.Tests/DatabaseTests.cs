@@ -12,7 +12,7 @@ using Mono.Data.Sqlite;
 using nfbka_db;
 using Xunit;
 
-// Job 1 (local database at start) and job 8 (history page), through Program, AppSettings and MainForm.
+// The local database at start and the history page, through Program, AppSettings and MainForm.
 public class DatabaseTests
 {
     private static string Cs => AppSettings.GetConnectionString();

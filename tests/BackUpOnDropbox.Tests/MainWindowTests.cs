@@ -11,7 +11,7 @@ using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraBars.Ribbon;
 using Xunit;
 
-// Job 4: the main window's ribbon, used as a user would, on MainForm as Program builds it.
+// The main window's ribbon, used as a user would, on MainForm as Program builds it.
 public class MainWindowTests
 {
     private static MainForm Open()
