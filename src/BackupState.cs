@@ -18,10 +18,10 @@ internal sealed class BackupState
         isFailed = false;
     }
 
-    internal BackupState(Backup a)
+    internal BackupState(Backup backup)
         : this()
     {
-        backup = a;
+        this.backup = backup;
     }
 
     public bool GetIsVerified()
@@ -29,9 +29,9 @@ internal sealed class BackupState
         return isVerified;
     }
 
-    public void SetIsVerified(bool a)
+    public void SetIsVerified(bool value)
     {
-        isVerified = a;
+        isVerified = value;
     }
 
     public bool GetIsFailed()
@@ -39,9 +39,9 @@ internal sealed class BackupState
         return isFailed;
     }
 
-    public void SetIsFailed(bool a)
+    public void SetIsFailed(bool value)
     {
-        isFailed = a;
+        isFailed = value;
     }
 
     public Backup GetBackup()
@@ -49,8 +49,8 @@ internal sealed class BackupState
         return backup;
     }
 
-    public void SetBackup(Backup a)
+    public void SetBackup(Backup value)
     {
-        backup = a;
+        backup = value;
     }
 }

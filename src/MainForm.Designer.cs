@@ -36,7 +36,7 @@ sealed partial class MainForm {
         biImpostazioni = new DevExpress.XtraBars.BarButtonItem();
         BarButtonItemAbout = new DevExpress.XtraBars.BarButtonItem();
         barButtonItemCloud = new DevExpress.XtraBars.BarButtonItem();
-        tuttiGliAtti = new DevExpress.XtraBars.BarButtonItem();
+        biScheduler = new DevExpress.XtraBars.BarButtonItem();
         barButtonItem2Exit = new DevExpress.XtraBars.BarButtonItem();
         ribbonPage1 = new DevExpress.XtraBars.Ribbon.RibbonPage();
         rpgOperazioni = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
@@ -76,7 +76,7 @@ sealed partial class MainForm {
         // 
         ribbonControl1.EmptyAreaImageOptions.ImagePadding = new System.Windows.Forms.Padding(35, 39, 35, 39);
         ribbonControl1.ExpandCollapseItem.Id = 0;
-        ribbonControl1.Items.AddRange(new DevExpress.XtraBars.BarItem[] { ribbonControl1.ExpandCollapseItem, ribbonControl1.SearchEditItem, skinRibbonGalleryBarItem1, barButtonItem1, barButtonItem2, skinDropDownButtonItem1, skinPaletteRibbonGalleryBarItem1, biStartStop, biImpostazioni, BarButtonItemAbout, barButtonItemCloud, tuttiGliAtti, barButtonItem2Exit });
+        ribbonControl1.Items.AddRange(new DevExpress.XtraBars.BarItem[] { ribbonControl1.ExpandCollapseItem, ribbonControl1.SearchEditItem, skinRibbonGalleryBarItem1, barButtonItem1, barButtonItem2, skinDropDownButtonItem1, skinPaletteRibbonGalleryBarItem1, biStartStop, biImpostazioni, BarButtonItemAbout, barButtonItemCloud, biScheduler, barButtonItem2Exit });
         ribbonControl1.Location = new System.Drawing.Point(0, 0);
         ribbonControl1.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
         ribbonControl1.MaxItemId = 52;
@@ -152,13 +152,13 @@ sealed partial class MainForm {
         barButtonItemCloud.Name = "barButtonItemCloud";
         barButtonItemCloud.ItemClick += barButtonItemCloud_ItemClick;
         // 
-        // tuttiGliAtti
+        // biScheduler
         // 
-        tuttiGliAtti.Caption = "Esegui tutti";
-        tuttiGliAtti.Id = 50;
-        tuttiGliAtti.ImageOptions.SvgImage = ImageResources.GetSvgImage14();
-        tuttiGliAtti.Name = "tuttiGliAtti";
-        tuttiGliAtti.ItemClick += tuttiGliAtti_ItemClick;
+        biScheduler.Caption = "Esegui tutti";
+        biScheduler.Id = 50;
+        biScheduler.ImageOptions.SvgImage = ImageResources.GetSvgImage14();
+        biScheduler.Name = "biScheduler";
+        biScheduler.ItemClick += tuttiGliAtti_ItemClick;
         // 
         // barButtonItem2Exit
         // 
@@ -178,7 +178,7 @@ sealed partial class MainForm {
         // 
         rpgOperazioni.ItemLinks.Add(barButtonItemCloud);
         rpgOperazioni.ItemLinks.Add(biStartStop);
-        rpgOperazioni.ItemLinks.Add(tuttiGliAtti);
+        rpgOperazioni.ItemLinks.Add(biScheduler);
         rpgOperazioni.Name = "rpgOperazioni";
         rpgOperazioni.Text = "Operazioni";
         // 
@@ -405,7 +405,7 @@ sealed partial class MainForm {
     private DevExpress.XtraBars.Navigation.NavigationPage navigationPageAbout;
     private LicenseStatusControl ucAbout;
     private DevExpress.XtraBars.BarButtonItem barButtonItemCloud;
-    private DevExpress.XtraBars.BarButtonItem tuttiGliAtti;
+    private DevExpress.XtraBars.BarButtonItem biScheduler;
     private DevExpress.XtraBars.Navigation.NavigationPage navigationPageSchedule;
     private TimeRangeControl ucTimeRange;
     private System.Windows.Forms.NotifyIcon notifyIcon1;

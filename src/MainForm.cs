@@ -15,8 +15,8 @@ using DevExpress.Xpo.DB;
 using DevExpress.XtraBars.Ribbon;
 
 public sealed partial class MainForm : RibbonForm {
-    System.Threading.Timer tServices;
-    System.Threading.Timer tTemplate;
+    System.Threading.Timer morningTimer;
+    System.Threading.Timer afternoonTimer;
 
     internal delegate void AlertCallback(string msgTitle, string msg, SvgImage img_, bool openPopUp_);
 
@@ -198,14 +198,14 @@ public sealed partial class MainForm : RibbonForm {
         if (delay < TimeSpan.Zero)
             return;
 
-        // The morning key uses the tServices slot and the afternoon key tTemplate, so scheduling
-        // again for the same slot replaces its pending run.
+        // The morning key uses the morningTimer slot and the afternoon key afternoonTimer, so
+        // scheduling again for the same slot replaces its pending run.
         if (serv == StringLookup.gx(-129545001))
         {
-            scheduleTimer(ref tServices, delay, serv);
+            scheduleTimer(ref morningTimer, delay, serv);
             return;
         }
-        scheduleTimer(ref tTemplate, delay, serv);
+        scheduleTimer(ref afternoonTimer, delay, serv);
     }
 
     private void scheduleTimer(ref System.Threading.Timer timer, TimeSpan dueTime, string serv)
@@ -378,7 +378,7 @@ public sealed partial class MainForm : RibbonForm {
         // stops the timer
         timerAvvio.Enabled = false;
 
-        if (tServices == null && tTemplate == null)
+        if (morningTimer == null && afternoonTimer == null)
         {
             // Both times at zero ticks means no schedule is set, so the schedule page is shown
             // instead of minimising.

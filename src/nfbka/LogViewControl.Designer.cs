@@ -9,7 +9,7 @@ namespace nfbka {
 
         private DevExpress.XtraLayout.LayoutControl layoutControl;
         private DevExpress.XtraLayout.LayoutControlGroup rootGroup;
-        private DevExpress.XtraEditors.LabelControl documentTypeLabel;
+        private DevExpress.XtraEditors.LabelControl titleLabel;
         private DevExpress.XtraLayout.LayoutControlItem labelLayoutItem;
         private DevExpress.XtraGrid.GridControl grid;
         private DevExpress.XtraGrid.Views.Grid.GridView gridView;
@@ -60,7 +60,7 @@ namespace nfbka {
             dataColumn = new GridColumn();
             statoColumn = new GridColumn();
             descrizioneColumn = new GridColumn();
-            documentTypeLabel = new DevExpress.XtraEditors.LabelControl();
+            titleLabel = new DevExpress.XtraEditors.LabelControl();
             rootGroup = new DevExpress.XtraLayout.LayoutControlGroup();
             labelLayoutItem = new DevExpress.XtraLayout.LayoutControlItem();
             gridLayoutItem = new DevExpress.XtraLayout.LayoutControlItem();
@@ -78,7 +78,7 @@ namespace nfbka {
             // layoutControl1
             // 
             layoutControl.Controls.Add( grid );
-            layoutControl.Controls.Add( documentTypeLabel );
+            layoutControl.Controls.Add( titleLabel );
             layoutControl.Dock = System.Windows.Forms.DockStyle.Fill;
             layoutControl.Location = new System.Drawing.Point( 0, 0 );
             layoutControl.Name = "layoutControl1";
@@ -179,18 +179,18 @@ namespace nfbka {
             descrizioneColumn.VisibleIndex = 4;
             descrizioneColumn.Width = 150;
             // 
-            // documentType
+            // titleLabel
             // 
-            documentTypeLabel.Appearance.FontSizeDelta = 4;
-            documentTypeLabel.Appearance.FontStyleDelta = System.Drawing.FontStyle.Bold;
-            documentTypeLabel.Appearance.Options.UseFont = true;
-            documentTypeLabel.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
-            documentTypeLabel.Location = new System.Drawing.Point( 12, 12 );
-            documentTypeLabel.Name = "documentType";
-            documentTypeLabel.Size = new System.Drawing.Size( 866, 30 );
-            documentTypeLabel.StyleController = layoutControl;
-            documentTypeLabel.TabIndex = 4;
-            documentTypeLabel.Text = "Doc Type";
+            titleLabel.Appearance.FontSizeDelta = 4;
+            titleLabel.Appearance.FontStyleDelta = System.Drawing.FontStyle.Bold;
+            titleLabel.Appearance.Options.UseFont = true;
+            titleLabel.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
+            titleLabel.Location = new System.Drawing.Point( 12, 12 );
+            titleLabel.Name = "titleLabel";
+            titleLabel.Size = new System.Drawing.Size( 866, 30 );
+            titleLabel.StyleController = layoutControl;
+            titleLabel.TabIndex = 4;
+            titleLabel.Text = "Doc Type";
             // 
             // Root
             // 
@@ -203,7 +203,7 @@ namespace nfbka {
             // 
             // layoutControlItem2
             // 
-            labelLayoutItem.Control = documentTypeLabel;
+            labelLayoutItem.Control = titleLabel;
             labelLayoutItem.Location = new System.Drawing.Point( 0, 0 );
             labelLayoutItem.MinSize = new System.Drawing.Size( 16, 21 );
             labelLayoutItem.Name = "layoutControlItem2";

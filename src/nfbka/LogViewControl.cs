@@ -8,7 +8,7 @@ namespace nfbka {
         /// </summary>
         public LogViewControl() {
             InitializeComponent();
-            documentTypeLabel.Text = StringLookup.GetString( -129534919 );
+            titleLabel.Text = StringLookup.GetString( -129534919 );
         }
 
         internal void RefreshData() {

@@ -17,7 +17,7 @@ public class BackupRunTests
 
     private static void ClearSlots(MainForm form)
     {
-        foreach (string slot in new[] { "tServices", "tTemplate" })
+        foreach (string slot in new[] { "morningTimer", "afternoonTimer" })
         {
             LocalDb.Field<System.Threading.Timer>(form, slot)?.Dispose();
             LocalDb.SetField(form, slot, null);
@@ -44,8 +44,8 @@ public class BackupRunTests
             loaded.LoadTimes();
             Assert.Equal(morning.TimeOfDay, ((DateTime)LocalDb.Field<TimeEdit>(loaded, "MorningBackup").EditValue).TimeOfDay);
             Assert.Equal(afternoon.TimeOfDay, ((DateTime)LocalDb.Field<TimeEdit>(loaded, "AfternoonBackup").EditValue).TimeOfDay);
-            Assert.NotNull(LocalDb.Field<System.Threading.Timer>(form, "tServices"));
-            Assert.NotNull(LocalDb.Field<System.Threading.Timer>(form, "tTemplate"));
+            Assert.NotNull(LocalDb.Field<System.Threading.Timer>(form, "morningTimer"));
+            Assert.NotNull(LocalDb.Field<System.Threading.Timer>(form, "afternoonTimer"));
         }
         finally
         {
