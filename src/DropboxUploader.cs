@@ -290,9 +290,9 @@ internal sealed class DropboxUploader
                                     task.dataUltimaModifica = DateTime.Now;
                                     task.Save();
                                 }
-                                catch (Exception e2)
+                                catch (Exception e)
                                 {
-                                    new clsErrorHandler(StringLookup.gx(-129542101), e2).handleErrorSilently();
+                                    new clsErrorHandler(StringLookup.gx(-129542101), e).handleErrorSilently();
                                 }
                             }
                         }

@@ -59,17 +59,17 @@ internal static class Program
         }
         catch (Exception ex)
         {
-            using ErrorReportForm frm2 = new ErrorReportForm(new clsErrorHandler("Inizializzazione Skin", ex, StringLookup.gx(-129536214)));
-            frm2.ShowDialog();
+            using ErrorReportForm frm = new ErrorReportForm(new clsErrorHandler("Inizializzazione Skin", ex, StringLookup.gx(-129536214)));
+            frm.ShowDialog();
         }
 
         try
         {
             RunApplication();
         }
-        catch (Exception ex2)
+        catch (Exception ex)
         {
-            using ErrorReportForm frm = new ErrorReportForm(new clsErrorHandler("Avvio programma", ex2, StringLookup.gx(-129536108)));
+            using ErrorReportForm frm = new ErrorReportForm(new clsErrorHandler("Avvio programma", ex, StringLookup.gx(-129536108)));
             frm.ShowDialog();
         }
     }
@@ -111,9 +111,9 @@ internal static class Program
                 frm.ShowDialog();
             }
         }
-        catch (Exception ex2)
+        catch (Exception ex)
         {
-            using ErrorReportForm frm = new ErrorReportForm(new clsErrorHandler("Avvio programma", ex2, StringLookup.gx(-129537951)));
+            using ErrorReportForm frm = new ErrorReportForm(new clsErrorHandler("Avvio programma", ex, StringLookup.gx(-129537951)));
             frm.ShowDialog();
         }
 
@@ -366,9 +366,9 @@ internal static class Program
                 return;
             }
 
-            using (ErrorReportForm frm22 = new ErrorReportForm(new clsErrorHandler(StringLookup.gx(-129537334), (Exception)e.ExceptionObject)))
+            using (ErrorReportForm frm = new ErrorReportForm(new clsErrorHandler(StringLookup.gx(-129537334), (Exception)e.ExceptionObject)))
             {
-                frm22.ShowDialog();
+                frm.ShowDialog();
             }
         }
         catch (Exception ex)
@@ -377,9 +377,7 @@ internal static class Program
             // application exits regardless.
             try
             {
-                string str = "Errore non identificato: {0}";
-                string str2 = "{1}";
-                XtraMessageBox.Show(string.Format(str + Environment.NewLine + str2, e.ExceptionObject, ex.Message),
+                XtraMessageBox.Show(string.Format("Errore non identificato: {0}" + Environment.NewLine + "{1}", e.ExceptionObject, ex.Message),
                     StringLookup.gx(-129537334),
                     MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
@@ -399,8 +397,8 @@ internal static class Program
         string text = string.Empty;
         try
         {
-            using ErrorReportForm frm4 = new ErrorReportForm(new clsErrorHandler(StringLookup.gx(-129537334), e.Exception));
-            frm4.ShowDialog();
+            using ErrorReportForm frm = new ErrorReportForm(new clsErrorHandler(StringLookup.gx(-129537334), e.Exception));
+            frm.ShowDialog();
         }
         catch
         {
