@@ -57,8 +57,8 @@ internal sealed class AppSettings
     }
 
     /// <summary>
-    /// The key is a fixed prefix plus the name, so each name gets its own entry. GetScheduledTime must
-    /// be given the same name, and it returns TimeSpan.Zero when nothing is stored.
+    /// The key is a fixed prefix plus the name, so each name gets its own entry. GetScheduledTime
+    /// must be given the same name, and it returns TimeSpan.Zero when nothing is stored.
     /// </summary>
     internal static void SetScheduledTime(TimeSpan time, string name)
     {

@@ -69,8 +69,8 @@ public class DatabaseTests
 
     private static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
-    // The first-run branch (no installation GUID) also saves Application.ProductVersion, which under the
-    // test host is not a version; the file and tables come from CreateDatabase on both branches.
+    // The first-run branch (no installation GUID) also saves Application.ProductVersion, which under
+    // the test host is not a version; the file and tables come from CreateDatabase on both branches.
     [Fact]
     public void DeletedFileIsRecreatedWithItsTablesAfterAWarning()
     {
